@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class GunRangeController : MonoBehaviour
+{
+	public SpriteText Display;
+	
+	public static int Points;
+	
+	public static int defaultGun;
+	
+	public void Awake  ()
+	{
+		Points = 0;
+	
+		// The player's gun is saved before gun 4 is forced for the range. Start then tells the
+		// player to switch to it.
+		defaultGun = PlayerPrefs.GetInt("CurrentGun");
+		
+		PlayerPrefs.SetInt("CurrentGun", 4);
+	}
+	
+	public void Start  ()
+	{
+		LevelManager.player.SendMessage("ChangeGun");
+	}
+	
+	public void Update  ()
+	{
+		Display.Text = String.Empty + Points;
+	}
+}

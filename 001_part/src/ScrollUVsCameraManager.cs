@@ -1,0 +1,69 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class ScrollUVsCameraManager : MonoBehaviour
+{
+	public float scrollSpeedX = 0.5f;
+
+	public float scrollSpeedY = 0.5f;
+
+	public float updateRate = 0.5f;
+
+	public Material[] ScrollMaterial;
+
+	private float offsetX;
+
+	private float offsetY;
+
+	private float nextUpdate;
+
+	private float currentTime;
+
+	public virtual void Awake()
+	{
+		ResetTextureOffset();
+	}
+
+	public virtual void LateUpdate()
+	{
+		if (!(Time.time <= nextUpdate))
+		{
+			// The camera's X position is used in place of time, and nextUpdate is compared against
+			// Time.time.
+			currentTime = Camera.main.transform.position.x;
+			nextUpdate = currentTime + updateRate;
+			offsetX = Mathf.Repeat(currentTime * scrollSpeedX, 1f);
+			offsetY = Mathf.Repeat(currentTime * scrollSpeedY, 1f);
+			int num = 0;
+			while (num < ScrollMaterial.Length)
+			{
+				// Writes the shared materials directly, so changes persist in the assets.
+				ScrollMaterial[num].SetTextureOffset("_Reflect", new Vector2(offsetX, offsetY));
+				num++;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Resets the offsets so the shared materials are not left shifted after play.
+	/// </summary>
+	public virtual void OnApplicationQuit()
+	{
+		ResetTextureOffset();
+	}
+
+	public virtual void ResetTextureOffset()
+	{
+		for (int i = 0; i < ScrollMaterial.Length; i++)
+		{
+			ScrollMaterial[i].SetTextureOffset("_Reflect", new Vector2(0f, 0f));
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
