@@ -59,17 +59,17 @@ public class FacialAnimation : MonoBehaviour {
 		}
 	}
 	
-	void AssignEyeTexture () {
+	public void AssignEyeTexture () {
 		if(Face != null) renderer.materials[materialID].mainTexture = PlayerControl.EyeTexture;
 	}
 	
-	void ForceBlink () {
+	public void ForceBlink () {
 		// Closes the eyes on the next step.
 		nextBlink = 0;
 		index = 0;
 	}
 
-	void ResetBlink () {
+	public void ResetBlink () {
 		// Index 1 makes the next switch open the eyes, about 4.5..5.5 s from now.
 		index = 1;
 		nextBlink = Time.time + 5 + UnityEngine.Random.Range(-0.5f, 0.5f);

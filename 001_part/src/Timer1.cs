@@ -4,8 +4,6 @@ using System;
 /// <summary>
 /// Count up starts from zero; count down starts from TimerLengthInSeconds.
 /// </summary>
-public enum TimerType {CountUp, CountDown} //Select countup or down
-public enum DisplayType {Seconds, Tenths, Hundreths,MinutesWithSeconds,MinutesWithTenths, MinutesWithHundreths} //one variable can be enough hopefully
 //Select the type of timer to show
 
 [System.Serializable]

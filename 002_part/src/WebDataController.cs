@@ -14,7 +14,7 @@ public class WebDataController : MonoBehaviour
 
 	#region Main Scene
 	[Header("Main Scene")]
-	public string NextSceneLevel = "TitleScreen";
+	public string NextSceneLevel = "TitleMenu";
 	#endregion
 
 	#region UI References

@@ -1,0 +1,23 @@
+// Stand-in for the game's Unity Ads controller: records the zones asked for; no video is ever ready.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UnityAdController : MonoBehaviour
+{
+	public static UnityAdController Manager;
+
+	public List<string> PlayRequests = new List<string>();
+
+	internal static void ResetState() { Manager = null; }
+
+	void Awake() { Manager = this; }
+
+	public bool IsReady(string zone) { return false; }
+
+	// Answers the caller's callback as a video not watched to the end.
+	public void PlayAd(string zone, GameObject target, string callback)
+	{
+		PlayRequests.Add(zone);
+		target.SendMessage(callback, false);
+	}
+}

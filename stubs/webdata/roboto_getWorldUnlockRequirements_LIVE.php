@@ -1,0 +1,2 @@
+World2GearRequirement|10
+World3GearRequirement|25
