@@ -633,7 +633,7 @@ public class ImageButton : MonoBehaviour
 		
 		
 		// Called before the scene change so the camera can store the music position first.
-		Camera.main.SendMessage("GetAudioTime");
+		Camera.main.SendMessage("GetAudioTime", SendMessageOptions.DontRequireReceiver);
 		
 		
 		if (UseLoadingScreen)

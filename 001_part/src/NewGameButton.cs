@@ -71,7 +71,7 @@ public class NewGameButton : MonoBehaviour
 			PlayerPrefs.SetFloat("Life", 1);
 			PlayerPrefs.SetFloat("Speed", 1);
 			PlayerPrefs.SetFloat("Hover", 1);
-			PlayerPrefs.SetFloat("Gun", 1);
+			PlayerPrefs.SetInt("Gun", 1);
 			
 			PlayerPrefs.SetInt("PlayerCoins", 0);
 			PlayerPrefs.SetInt("Player Bullets", 25);

@@ -31,10 +31,9 @@ public class ScrollUVsCameraManager : MonoBehaviour
 	{
 		if (!(Time.time <= nextUpdate))
 		{
-			// The camera's X position is used in place of time, and nextUpdate is compared against
-			// Time.time.
+			// The camera's X position is used in place of time; updates are spaced by Time.time.
 			currentTime = Camera.main.transform.position.x;
-			nextUpdate = currentTime + updateRate;
+			nextUpdate = Time.time + updateRate;
 			offsetX = Mathf.Repeat(currentTime * scrollSpeedX, 1f);
 			offsetY = Mathf.Repeat(currentTime * scrollSpeedY, 1f);
 			int num = 0;

@@ -236,6 +236,7 @@ public class SkateShopController : MonoBehaviour{
 				UnityAdController.Manager.PlayAd("incentivisedVideoZone",gameObject,"UnityAdsCallback");
 			}
 			else {
+				DismissLoadingScreen();
 				BringInNetworkError("THERE WAS AN ISSUE INITIALIZING THE INCENTIVE PROGRAM.\nPLEASE TRY COMING BACK AGAIN LATER.",false);
 			}
 		}
@@ -764,6 +765,7 @@ public class SkateShopController : MonoBehaviour{
 	public virtual void ActivateItem() {		
 		
 		int newMax = default(int);
+		bool purchased = AlreadyPurchased(prevItem.gameObject.name);
 		switch(prevItem.gameObject.name){
 		case "Suit_00":
 			PlayerPrefs.SetInt("CurrentSuit",0);
@@ -1029,7 +1031,7 @@ public class SkateShopController : MonoBehaviour{
 		if(UnityAnalyticsIntegration.Manager != null){
 			Dictionary<string,object> customParams = new Dictionary<string, object>();
 			customParams["Item"] = prevItem.gameObject.name;
-			customParams["Action"] = AlreadyPurchased(prevItem.gameObject.name) ? "Equip" : "Purchase";
+			customParams["Action"] = purchased ? "Equip" : "Purchase";
 			
 			UnityEngine.Cloud.Analytics.UnityAnalytics.CustomEvent("Shop Transaction",customParams);
 		}

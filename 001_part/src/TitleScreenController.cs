@@ -286,7 +286,7 @@ public class TitleScreenController : MonoBehaviour {
 	}
     
     public virtual void LoadShop() {
-		Application.LoadLevel("Skate Shop");
+		Application.LoadLevel("SKATE SHOP");
 	}
     
     public virtual void ToLeaderBoards() {

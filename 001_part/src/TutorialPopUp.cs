@@ -150,7 +150,7 @@ public class TutorialPopUp : MonoBehaviour
 				LevelController.Manager.TutorialPopUp(Title, Description1, Description2, TutorialMaterial); // called on triggered event
 			
 			// RunTimeScripts must exist in the scene or this call throws.
-			RunTimeScripts.SendMessage("TutorialPopUp", this.gameObject);
+			RunTimeScripts.SendMessage("TutorialPopUp", this.gameObject, SendMessageOptions.DontRequireReceiver);
 			PlayerPrefs.SetInt("Tutorial"+ TutorialNumber, 0);
 		}
 	}

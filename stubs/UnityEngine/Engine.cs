@@ -51,6 +51,7 @@ namespace UnityEngine
 			SystemInfo.deviceModel = "Generic Device";
 			Resources.Clear();
 			PlayerPrefs.Reload();
+			global::Language.useLang = global::LanguageCode.EN;
 			GUI.ResetState();
 			iPhoneUtils.ResetState();
 			AudioListener.ResetState();
@@ -195,13 +196,16 @@ namespace UnityEngine
 			}
 		}
 
-		// Sends an engine message such as OnTriggerEnter to the enabled behaviours of one object.
+		// The host's window gains or loses focus.
+		public static void Focus(bool focused) { Broadcast("OnApplicationFocus", focused); }
+
+		// Sends an engine message such as OnTriggerEnter to the behaviours of one object (disabled ones too, as Unity does).
 		public static void SendEngineMessage(GameObject go, string name, object value)
 		{
 			if(go == null || !go.activeInHierarchy) return;
 			foreach(MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
 			{
-				if(mb.destroyed || !mb.enabledFlag || !mb.awoken) continue;
+				if(mb.destroyed || !mb.awoken) continue;
 				object result;
 				Call(mb, name, value, value != null, out result);
 			}

@@ -228,13 +228,14 @@ namespace UnityEngine
 			Deliver(c.b, "OnCollision" + phase, new Collision { gameObject = c.a.gameObject, contacts = new[] { new ContactPoint { point = c.point, normal = -c.normal } } });
 		}
 
-		// To the collider's object and to its rigidbody's object when that is another one.
+		// As Unity does: to the rigidbody's object, and to the collider's own object when it has no
+		// rigidbody or is the trigger.
 		static void Deliver(Collider to, string message, object info)
 		{
 			GameObject go = to.gameObject;
 			Rigidbody rb = to.attachedRigidbody;
-			Engine.SendEngineMessage(go, message, info);
-			if(rb != null && rb.gameObject != go) Engine.SendEngineMessage(rb.gameObject, message, info);
+			if(rb != null) Engine.SendEngineMessage(rb.gameObject, message, info);
+			if(rb == null || (to.isTrigger && rb.gameObject != go)) Engine.SendEngineMessage(go, message, info);
 		}
 	}
 }

@@ -63,7 +63,12 @@ namespace UnityEngine
 		}
 
 		public static void OpenURL(string url) { OpenedURLs.Add(url); }
-		public static void Quit() { QuitRequested = true; }
+		public static void Quit()
+		{
+			if(QuitRequested) return;
+			QuitRequested = true;
+			Engine.Broadcast("OnApplicationQuit");
+		}
 	}
 
 	public class AsyncOperation : YieldInstruction
