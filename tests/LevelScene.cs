@@ -5,8 +5,8 @@
 // (Stick, Left, Right, Jump, Action). Settle() runs until the player stands on the floor and its intro delay
 // (border clamp) is over. Saved state the level reads (CurrentSuit, CurrentBoard, ammo, health, controls) goes
 // in PlayerPrefs before BuildLevel; unset, health is 3 of 3 and the controls are shown with the joystick
-// (InputControlsManager deactivates hidden controls, so jump and action would not be found). The level runs toward -x (the camera faces -z): holding right moves the
-// player to lower x.
+// (InputControlsManager deactivates hidden controls, so jump and action would not be found). The spark prefab
+// the landing effects load is placed. The level runs toward -x (the camera faces -z): right moves to lower x.
 using UnityEngine;
 
 public abstract class LevelTest : EngineTest
@@ -127,6 +127,11 @@ public abstract class LevelTest : EngineTest
 		foreach(string model in new[] { "GunSmall", "Gun_Laser", "Gun_Shotgun", "Gun_LaserDouble", "Gun_Bazooka" }) Shown(model, gun);
 		Make("ProjectileTarget", gun);
 		Part<ParticleEmitter>("ShootBlankFX", gun);
+
+		GameObject spark = Make("SparkRB");
+		spark.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+		spark.AddComponent<Rigidbody>();
+		Resources.Place("FX/SparkRB", spark);
 
 		// The player's inspector fields: suits, boards and their effects, faces, gears and sounds.
 		PlayerControl pc = PlayerControl = Player.AddComponent<PlayerControl>();

@@ -502,7 +502,7 @@ public class PlayerControl : MonoBehaviour
 		ProjectileResource = (Transform)Resources.Load("Objects/PlayerProjectile 1", typeof(Transform));
 		ShootBlankFX = GameObject.Find("ShootBlankFX").particleEmitter;
 		CurrentLevelPoints = 0;
-		TotalCoins = 777777;
+		TotalCoins = PlayerPrefs.GetInt("PlayerCoins");
 		ExitOpen = false;
 		EnergyBallRenderer.enabled = false;
 		Gun.renderer.enabled = false;

@@ -44,9 +44,9 @@ public class ProjectilePlayer : MonoBehaviour
 
     public virtual void Update()
     {
-        // Projectiles more than 50 units inside either level border are kept; others are destroyed
+        // Projectiles within 50 units beyond either level border are kept; others are destroyed
         // without death effects.
-        if (this.transform.position.x < LevelManager.RightBorder - 50 && this.transform.position.x > LevelManager.LeftBorder + 50)
+        if (this.transform.position.x > LevelManager.RightBorder - 50 && this.transform.position.x < LevelManager.LeftBorder + 50)
         {
             return;
         }
