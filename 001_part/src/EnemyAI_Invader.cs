@@ -29,14 +29,14 @@ public class EnemyAI_Invader : MonoBehaviour
             // Movement scales with the shared SpaceInvaders.Speed, so every invader speeds up when
             // any one dies.
             this.transform.Translate((Vector3.right) * (Time.deltaTime * (SpaceInvaders.Speed * Speed)));
-            // Reaching either border teleports the invader to the other one, 10 units inside the
-            // level edges, so a move to the left also wraps.
-            if(this.transform.position.x >= RightBorder) {
+            // Reaching either border teleports the invader to the other one, 10 units beyond the
+            // level borders (RightBorder is the lower x), so a move to the left also wraps.
+            if(this.transform.position.x <= RightBorder) {
                 Vector3 position = this.transform.position;
                 position.x = LeftBorder;
                 this.transform.position = position;
             }
-            if(this.transform.position.x <= LeftBorder) {
+            else if(this.transform.position.x >= LeftBorder) {
                 Vector3 position_1 = this.transform.position;
                 position_1.x = RightBorder;
                 this.transform.position = position_1;

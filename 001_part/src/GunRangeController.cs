@@ -14,11 +14,12 @@ public class GunRangeController : MonoBehaviour
 	{
 		Points = 0;
 	
-		// The player's gun is saved before gun 4 is forced for the range. Start then tells the
-		// player to switch to it.
+		// The player's gun is saved before gun 4 is forced for the range (the saved gun and the
+		// player's, whichever Awake runs first). Start then tells the player to switch to it.
 		defaultGun = PlayerPrefs.GetInt("CurrentGun");
 		
 		PlayerPrefs.SetInt("CurrentGun", 4);
+		PlayerControl.CurrentGun = 4;
 	}
 	
 	public void Start  ()
