@@ -1,13 +1,9 @@
 // Job 15: localised text. Labels built as a menu holds them (a SpriteText with LocalizeText pointing at it).
-using System;
 using UnityEngine;
 using Xunit;
 
-public class LocalizationTests : EngineTest, IDisposable
+public class LocalizationTests : EngineTest
 {
-	// The plug-in's language is not a script's static, so each test puts it back.
-	public void Dispose() { Language.useLang = LanguageCode.EN; }
-
 	static SpriteText Label(string stringId, bool englishOnly = false)
 	{
 		GameObject label = Make("Label");
