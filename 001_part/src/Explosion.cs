@@ -47,6 +47,7 @@ public class Explosion : MonoBehaviour {
 			int Direction = -1;
 			
 			if(LevelManager.playerTransform.position.x < transform.position.x) Direction = 1;
+			PlayerControl.HitDirection = Direction;
 			
 			// Damage goes out as a negative amount, matching the enemy's contact damage.
 			LevelManager.player.SendMessage("TakeDamage", -DamageAmount);

@@ -36,5 +36,5 @@ public class SuperJump : MonoBehaviour {
 	//If its an enemy that has collided then superjump them and the modifier of whether they go right or left is determined by the
 		//rampside where they are
 	 if(collision.gameObject.CompareTag("Enemy"))
-		 collision.gameObject.SendMessage("EnterSuperJump",SuperJumpModifier * -Mathf.Sign(ObjectParent.localScale.x), SendMessageOptions.DontRequireReceiver);
+		 collision.gameObject.SendMessage("EnterSuperJump",(int)(SuperJumpModifier * -Mathf.Sign(ObjectParent.localScale.x)), SendMessageOptions.DontRequireReceiver);
 }}

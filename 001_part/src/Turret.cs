@@ -277,7 +277,7 @@ public class Turret : MonoBehaviour
 		{
 			// A contact normal steep enough relative to gravity counts as a stomp from above;
 			// anything else hurts the player.
-			if( -contact.normal.y*PlayerControl.GravityDirection <= 0.7f*PlayerControl.GravityDirection)
+			if( -contact.normal.y*PlayerControl.GravityDirection > 0.7f)
 			{
 				LevelManager.player.SendMessage("PlayerStomp");
 				TakeDamage(PlayerControl.StompDamageAmount);
