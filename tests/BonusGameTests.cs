@@ -34,21 +34,6 @@ public abstract class BonusLevel : LevelTest
 		return timer;
 	}
 
-	// The player's projectile as the game's assets hold it.
-	protected static void PlayerProjectile()
-	{
-		GameObject go = Make("PlayerProjectile");
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<Rigidbody>().useGravity = false;
-		go.AddComponent<AudioSource>();
-		ProjectilePlayer p = go.AddComponent<ProjectilePlayer>();
-		p.DeathFXEmitter = Make("DeathFX", go).AddComponent<ParticleEmitter>();
-		p.DeathFXEmitter.gameObject.AddComponent<AudioSource>();
-		p.Trail = Make("Trail", go);
-		Resources.Place("Objects/PlayerProjectile 0", go);
-		PlayerPrefs.SetInt("GunAmmo", 5);
-	}
-
 	protected void Fire() { Action.Pressed = true; Engine.Run(1); Action.Pressed = false; Engine.Run(1); }
 
 	// A shot from elsewhere: a small body flying at velocity.
@@ -90,7 +75,8 @@ public class InvadersTests : BonusLevel
 	[Fact]
 	public void TheLastInvaderShotEndsTheStageAndLoadsItsNextScene()
 	{
-		PlayerProjectile();
+		Projectile("Objects/PlayerProjectile 0");
+		PlayerPrefs.SetInt("GunAmmo", 5);
 		Stage();
 		for(int i = 0; i < 30; i++) Invader(new Vector3(-20f, 2f, 0f));
 		Settle();

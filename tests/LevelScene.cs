@@ -38,6 +38,22 @@ public abstract class LevelTest : EngineTest
 
 	protected static T Trigger<T>(string name, Vector3 at, Vector3 size) where T : Component { return Box(name, at, size, true).AddComponent<T>(); }
 
+	// The player's projectile as the game's assets hold it: a rigidbody box with its death burst and trail.
+	protected static ProjectilePlayer Projectile(string path)
+	{
+		GameObject go = Make("PlayerProjectile");
+		go.tag = "PlayerProjectile";
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Rigidbody>().useGravity = false;
+		go.AddComponent<AudioSource>();
+		ProjectilePlayer p = go.AddComponent<ProjectilePlayer>();
+		p.DeathFXEmitter = Make("DeathFX", go).AddComponent<ParticleEmitter>();
+		p.DeathFXEmitter.gameObject.AddComponent<AudioSource>();
+		p.Trail = Make("Trail", go);
+		Resources.Place(path, go);
+		return p;
+	}
+
 	protected void BuildLevel(string level = "Level1-1", float startX = 0f)
 	{
 		Application.SetStartLevel(level);

@@ -6,22 +6,6 @@ using Xunit;
 
 public abstract class PickupLevel : LevelTest
 {
-	// The player's projectile as the game's assets hold it: a rigidbody box with its death burst and trail.
-	protected static ProjectilePlayer Projectile(string path)
-	{
-		GameObject go = Make("PlayerProjectile");
-		go.tag = "PlayerProjectile";
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<Rigidbody>().useGravity = false;
-		go.AddComponent<AudioSource>();
-		ProjectilePlayer p = go.AddComponent<ProjectilePlayer>();
-		p.DeathFXEmitter = Make("DeathFX", go).AddComponent<ParticleEmitter>();
-		p.DeathFXEmitter.gameObject.AddComponent<AudioSource>();
-		p.Trail = Make("Trail", go);
-		Resources.Place(path, go);
-		return p;
-	}
-
 	// A pickup: its script on a trigger box with its collect burst; parentObject is the given root or the box.
 	protected static T Pickup<T>(string name, Vector3 at, GameObject root = null) where T : MonoBehaviour
 	{
