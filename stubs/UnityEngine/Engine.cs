@@ -16,6 +16,7 @@ namespace UnityEngine
 		static List<Invocation> invokes = new List<Invocation>();
 		static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
+		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		internal static List<AsyncOperation> loadOperations = new List<AsyncOperation>();
 		internal static string pendingLevel;
 
@@ -434,8 +435,7 @@ namespace UnityEngine
 
 		static Object CloneAsset(Object original)
 		{
-			MethodInfo clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-			Object copy = (Object)clone.Invoke(original, null);
+			Object copy = (Object)memberwiseClone.Invoke(original, null);
 			copy.name = original.name + "(Clone)";
 			return copy;
 		}
@@ -450,11 +450,10 @@ namespace UnityEngine
 			map[source.transform] = copy.transform;
 			if(parent != null) copy.transform.SetParent(parent, false);
 			copy.transform.CopyLocal(source.transform);
-			MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 			foreach(Component c in source.components)
 			{
 				if(c is Transform || c.destroyed) continue;
-				Component cc = (Component)memberwise.Invoke(c, null);
+				Component cc = (Component)memberwiseClone.Invoke(c, null);
 				cc.go = copy;
 				if(cc is Behaviour b) { b.awoken = false; b.started = false; }
 				cc.OnCloned();
