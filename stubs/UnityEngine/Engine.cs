@@ -419,7 +419,7 @@ namespace UnityEngine
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if(Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+			GameObject source = Object.GameObjectOf(original);
 			if(source == null) return CloneAsset(original);
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject clone = CloneTree(source, null, map);

@@ -25,6 +25,9 @@ namespace UnityEngine
 
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
+		// The game object itself, or the one a component sits on; null for other assets.
+		internal static GameObject GameObjectOf(Object o) { return o as GameObject ?? (o as Component)?.gameObject; }
+
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		public static bool operator ==(Object a, Object b)
@@ -49,7 +52,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			GameObject go = GameObjectOf(target);
 			if(go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
 

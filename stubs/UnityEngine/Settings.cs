@@ -264,7 +264,7 @@ namespace UnityEngine
 		// placed here becomes a prefab: it leaves the scene.
 		public static void Place(string path, Object asset)
 		{
-			GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+			GameObject go = Object.GameObjectOf(asset);
 			if(go != null) Engine.MakeAsset(go);
 			placed[path] = asset;
 		}
@@ -275,7 +275,7 @@ namespace UnityEngine
 			Object found;
 			if(placed.TryGetValue(path, out found))
 			{
-				GameObject go = found as GameObject ?? (found as Component)?.gameObject;
+				GameObject go = Object.GameObjectOf(found);
 				if(go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
 				if(go != null && type == typeof(GameObject)) return go;
 				return type.IsInstanceOfType(found) ? found : null;
