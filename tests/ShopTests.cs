@@ -280,19 +280,17 @@ public class ShopTests : EngineTest
 	}
 
 	[Fact]
-	public void TheRewardedVideoIsNotReadyAndAddsNothing()
+	public void TheRewardedVideoOnlinePaysThePacksCoins()
 	{
 		PlayerPrefs.SetInt("PlayerCoins", 100);
 		Open();
 		Click(shop.Button_Coins);
 		Assert.Equal("WATCH", shop.Button_Action.Text);
 		Click(shop.Button_Action);
-		Assert.Contains("ISSUE INITIALIZING THE INCENTIVE PROGRAM", shop.Text_NetworkErrorMsg.Text);
-		Assert.Empty(UnityAdController.Manager.PlayRequests);
-		Assert.Equal(100, PlayerPrefs.GetInt("PlayerCoins"));
+		Assert.Equal(new[] { "incentivisedVideoZone" }, UnityAdController.Manager.PlayRequests);
+		Assert.Equal(200, PlayerPrefs.GetInt("PlayerCoins"));
+		Assert.Equal("200", shop.Text_PlayerCoins.Text);
 		Assert.False(shop.LoadingScreen.activeSelf);
-		Click(shop.Button_NetworkError);
-		Assert.False(shop.NetworkErrorContainer.activeSelf);
 		NoErrors();
 	}
 

@@ -1,4 +1,5 @@
-// Stand-in for the game's Unity Ads controller: records the zones asked for; no video is ever ready.
+// Stand-in for the game's Unity Ads controller: records the zones asked for; a video is ready when the device is
+// online, shows nothing and reports that it was watched to the end.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,12 +13,12 @@ public class UnityAdController : MonoBehaviour
 
 	void Awake() { Manager = this; }
 
-	public bool IsReady(string zone) { return false; }
+	public bool IsReady(string zone) { return Application.internetReachability != NetworkReachability.NotReachable; }
 
-	// Answers the caller's callback as a video not watched to the end.
+	// Answers the caller's callback as a video watched to the end.
 	public void PlayAd(string zone, GameObject target, string callback)
 	{
 		PlayRequests.Add(zone);
-		target.SendMessage(callback, false);
+		target.SendMessage(callback, true);
 	}
 }
