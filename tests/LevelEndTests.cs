@@ -1,5 +1,6 @@
 // Job 11: finishing a level. The level (LevelTest) with its exit door, the score screen and the ad
 // scenes, each built as its scene holds it.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -185,6 +186,7 @@ public class LevelEndTests : LevelEndScene
 		Make("Enemy").tag = "Enemy";
 		ExitDoor(-45f);
 		Settle();
+		Engine.SceneBuilder = level => BuildScoreScreen();
 		Stick.AxisX = 1f;
 		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "LevelComplete", 1000));
 		Assert.Equal(1, PlayerPrefs.GetInt("Level1-2"));
@@ -193,8 +195,6 @@ public class LevelEndTests : LevelEndScene
 		Assert.Equal(time * 100f, PlayerPrefs.GetFloat("levelTime"), 2);
 		Assert.Equal(new[] { 2f, 3f, 0f, 1f, 3f, 3f }, new[] { "EnergyCollected", "LevelEnergy", "EnemiesKilled", "LevelEnemies", "GearsCollected", "LevelGears" }.Select(k => PlayerPrefs.GetFloat(k)));
 
-		Stick.AxisX = 0f;
-		BuildScoreScreen();
 		Tally();
 		Assert.Equal("66%", EnergyText.Text);
 		Assert.Equal("0%", EnemiesText.Text);
@@ -390,8 +390,33 @@ public class ScoreScreenTests : LevelEndScene
 	}
 }
 
-public class AdSceneTests : EngineTest
+public class AdSceneTests : LevelEndScene
 {
+	// The "AdMob" scene: its controller with the error overlay and the debug text.
+	static AdMobSceneController AdMobScene()
+	{
+		AdMobSceneController ad = Make("AdMob").AddComponent<AdMobSceneController>();
+		ad.NetworkErrorContainer = Make("NetworkError");
+		ad.NetworkErrorContainer.SetActive(false);
+		ad.Text_NetworkErrorMsg = Make("ErrorText", ad.NetworkErrorContainer).AddComponent<SpriteText>();
+		ad.Text_Debug = Make("DebugText").AddComponent<SpriteText>();
+		return ad;
+	}
+
+	[Fact]
+	public void OnlineNextAfterALevelShowsTheAdAndGoesOnToTheQueuedLevelsShop()
+	{
+		Finished("Level1-1", 1, 2, 0, 2, 1, 3);
+		LevelLoadDoor.NextLevel = "Level1-2";
+		BuildScoreScreen();
+		Tally();
+		List<string> loads = new List<string>();
+		Engine.SceneBuilder = level => { loads.Add(level); if(level == "AdMob") AdMobScene(); };
+		Tap(NextButton);
+		Assert.Equal(new[] { "AdMob", "SKATE SHOP" }, loads);
+		NoErrors();
+	}
+
 	[Fact]
 	public void TheAdMobSceneWithoutAConnectionGoesOnToTheQueuedHub()
 	{
@@ -399,11 +424,7 @@ public class AdSceneTests : EngineTest
 		AdMobController.PrepareNewAd();
 		Globals.SetString("QueuedScene", "LevelSelect_W2");
 		Application.SetStartLevel("AdMob");
-		AdMobSceneController ad = Make("AdMob").AddComponent<AdMobSceneController>();
-		ad.NetworkErrorContainer = Make("NetworkError");
-		ad.NetworkErrorContainer.SetActive(false);
-		ad.Text_NetworkErrorMsg = Make("ErrorText", ad.NetworkErrorContainer).AddComponent<SpriteText>();
-		ad.Text_Debug = Make("DebugText").AddComponent<SpriteText>();
+		AdMobScene();
 		Engine.Run(3);
 		Assert.Equal("LevelSelect_W2", Application.loadedLevelName);
 		NoErrors();

@@ -548,7 +548,11 @@ namespace UnityEngine
 			loadOperations.Clear();
 			Application.SetLoadedLevel(level);
 			List<GameObject> survivors = SceneObjects().ToList();
+			// The scene's objects wake once it is whole: in the next step's pending Awake/Start, not as each is added.
+			bool inFrame = InFrame;
+			InFrame = false;
 			SceneBuilder?.Invoke(level);
+			InFrame = inFrame;
 			foreach(GameObject go in survivors)
 				foreach(MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
 					if(mb.awoken && !mb.destroyed) Send(mb, "OnLevelWasLoaded", Application.loadedLevel, true);
