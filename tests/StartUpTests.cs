@@ -1,4 +1,5 @@
 // Job 1: the game opens. The first scene (built as Play builds it) against the server's stand-in over loopback HTTP.
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -25,7 +26,11 @@ public class StartUpTests : EngineTest
 	[Fact]
 	public void OpeningLoadsTheTablesAndTheTitleMenu()
 	{
-		WebDataController controller = Open();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		WebDataController controller;
+		try { controller = Open(); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal("TitleMenu", Application.loadedLevelName);
 		Assert.Equal("BOUNCE GUN", Globals.Items["Gun_01"].Name);
 		Assert.Equal(10, Globals.WorldGoldGearRequirement["World2GearRequirement"]);
@@ -51,6 +56,12 @@ public class StartUpTests : EngineTest
 
 		Restart();
 		server.Write("roboto_getCurrentVersionKey_LIVE.php", "2");
+		server.Failing.Add("roboto_getAmmo_LIVE.php");
+		Open();
+		Assert.Equal("", Application.loadedLevelName);
+
+		Restart();
+		server.Failing.Clear();
 		Open();
 		Assert.Equal("NEW NAME", Globals.Items["Gun_01"].Name);
 	}
@@ -64,6 +75,9 @@ public class StartUpTests : EngineTest
 		Assert.False(controller.LoadingScreen.activeSelf);
 		Assert.Equal("", Application.loadedLevelName);
 		Assert.Empty(server.Requested);
+		Engine.RunSeconds(controller.LengthUntilTimeOut);
+		Assert.Contains("REQUIRES AN INTERNET CONNECTION", controller.Text_FailureMsg.Text);
+		Assert.False(controller.LoadingScreen.activeSelf);
 	}
 
 	[Theory]
@@ -98,6 +112,17 @@ public class StartUpTests : EngineTest
 		Assert.True(controller.LoadingScreen.activeSelf);
 		FirstScene.Run(controller);
 		Assert.Equal("TitleMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void AFinishedLoadThatStaysInTheSceneShowsNoLaterTimeoutNotice()
+	{
+		WebDataController controller = FirstScene.Build(server.Url);
+		controller.DoNotContinue = true;
+		Engine.RunUntil(() => !controller.LoadingScreen.activeSelf);
+		Engine.RunSeconds(controller.LengthUntilTimeOut);
+		Assert.False(controller.FailureNotification.activeSelf);
+		Assert.False(controller.LoadingScreen.activeSelf);
 	}
 }
 

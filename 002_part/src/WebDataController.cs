@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.IO;
+using System.Globalization;
 
 //This class can only be a component in a scene, if it is to be preserved it must be moved at runtime
 
@@ -268,7 +269,7 @@ public class WebDataController : MonoBehaviour
 				// Weapons, gizmos, ammo, upgrades and coins share Globals.Items, so an id used in
 				// two tables keeps the one parsed last, in packet order.
 				Globals.Items[fields[0]] = new GizmoInfo(fields[1],fields[2],int.Parse(fields[3]),
-				                                         int.Parse(fields[4]),int.Parse(fields[5]),float.Parse(fields[6]));
+				                                         int.Parse(fields[4]),int.Parse(fields[5]),float.Parse(fields[6], CultureInfo.InvariantCulture));
 			}
 
 			dataString	= WD.data[2].dataString; //ammo
@@ -309,7 +310,7 @@ public class WebDataController : MonoBehaviour
 			for(int i = 0; i < entries.Length-1;i++)
 			{
 				string[] fields = entries[i].Split('|');
-				Globals.DropChance[fields[0]] = float.Parse(fields[1]);
+				Globals.DropChance[fields[0]] = float.Parse(fields[1], CultureInfo.InvariantCulture);
 			}
 
 			foreach(KeyValuePair<string,ItemInfo> entry in Globals.Items){ConsoleLog ("Entry: " + entry.Key + " -- " + entry.Value);}
@@ -593,6 +594,7 @@ public class WebDataController : MonoBehaviour
 		// Fatal errors pass true to hide the loading screen; TimeOut passes false so the loading
 		// screen stays up while the steps keep running.
 		LoadingScreen.SetActive(!dismissLoadingIcon);
+		if(dismissLoadingIcon) CancelInvoke("TimeOut");
 
 		FailureNotification.SetActive(true);
 		Text_FailureMsg.Text = msg;
@@ -600,6 +602,7 @@ public class WebDataController : MonoBehaviour
 
 	private void LoadingFinished()
 	{
+		CancelInvoke("TimeOut");
 		LoadingScreen.SetActive(false);
 		FailureNotification.SetActive(false);
 	}
@@ -723,9 +726,6 @@ public class WebDataController : MonoBehaviour
 		else
 		{
 			ConsoleLog ("Local Data is outdated; New Data will now be Downloaded");
-			localVersionKey = onlineVersionKey;
-			// The new key is written before the download below runs.
-			SaveLocalVersionKey();
 
 			yield return StartCoroutine("DownloadAndSaveNewData");
 			
@@ -734,6 +734,9 @@ public class WebDataController : MonoBehaviour
 				InitializationError("THERE WAS AN ERROR DOWNLOADING DATA FROM THE SERVER.\nPLEASE VERIFY THAT YOU HAVE A WORKING INTERNET CONNECTION.", true);
 				yield break;
 			}
+			localVersionKey = onlineVersionKey;
+			// The new key is written only once the new data has been downloaded and saved.
+			SaveLocalVersionKey();
 		}
 
 		//parse data files
