@@ -237,6 +237,19 @@ public class HubTests : EngineTest
 	}
 
 	[Fact]
+	public void HubStandingInAWorldEdgeFadesOutOnceAndLoadsTheNextWorld()
+	{
+		BuildHub();
+		Engine.Run(2);
+		Material fade = hub.FadeObj.renderer.material;
+		Walk(50f, 0f);
+		Engine.RunSeconds(0.4f);
+		Assert.True(fade.color.a > 0.7f);
+		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "LevelSelect_W2", 100));
+		NoErrors();
+	}
+
+	[Fact]
 	public void HubWorldGateLocksAndUnlocksByGoldGearsAgainstTheServedRequirement()
 	{
 		// The gate to world 2 on the right edge, as the inspector sets it (key World2GearRequirement, 5 gears).
@@ -334,6 +347,25 @@ public class HubTests : EngineTest
 		Assert.Equal(0f, Time.timeScale);
 		Press("Jump");
 		Assert.True(Application.QuitRequested);
+		NoErrors();
+	}
+
+	[Fact]
+	public void HubRegainingFocusUnderThePauseMenuOrTheQuitDialogKeepsTimeStopped()
+	{
+		BuildHub();
+		Engine.Run(2);
+		Press("Pause");
+		Engine.Focus(false);
+		Engine.Focus(true);
+		Assert.Equal(0f, Time.timeScale);
+		Press("Pause");
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Engine.Focus(false);
+		Engine.Focus(true);
+		Assert.Equal(0f, Time.timeScale);
 		NoErrors();
 	}
 

@@ -281,6 +281,30 @@ public class LevelEndTests : LevelEndScene
 		Assert.InRange(PlayerPrefs.GetFloat("Level1-1Time"), 1.5f, 1.9f);
 		NoErrors();
 	}
+
+	[Fact]
+	public void RegainingFocusUnderThePauseMenuOrTheQuitPromptKeepsTheLevelStopped()
+	{
+		BuildLevel("Level1-1");
+		PausePanel();
+		Settle();
+		Press("Pause");
+		Engine.Focus(false);
+		Engine.Focus(true);
+		float pausedAt = Time.time;
+		Engine.Run(10);
+		Assert.Equal(pausedAt, Time.time);
+
+		Press("Pause");
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Assert.True(LevelController.QuitScreen.activeSelf);
+		Engine.Focus(false);
+		Engine.Focus(true);
+		Assert.Equal(0f, Time.timeScale);
+		NoErrors();
+	}
 }
 
 public class ScoreScreenTests : LevelEndScene

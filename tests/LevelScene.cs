@@ -5,7 +5,7 @@
 // (Stick, Left, Right, Jump, Action). Settle() runs until the player stands on the floor and its intro delay
 // (border clamp) is over. Saved state the level reads (CurrentSuit, CurrentBoard, ammo, health, controls) goes
 // in PlayerPrefs before BuildLevel; unset, health is 3 of 3 and the controls are shown with the joystick
-// (InputControlsManager deactivates hidden controls, so jump and action would not be found). The spark prefab
+// (InputControlsManager only turns the renderers of hidden controls off; they still work). The spark prefab
 // the landing effects load is placed. The level runs toward -x (the camera faces -z): right moves to lower x.
 using UnityEngine;
 

@@ -262,6 +262,24 @@ public class MovementTests : LevelTest
 	}
 
 	[Fact]
+	public void HiddenControlsStayHiddenAndStillMoveAndJumpThePlayer()
+	{
+		PlayerPrefs.SetInt("ControlsVisible", 0);
+		BuildLevel();
+		Settle();
+		Assert.False(Stick.renderer.enabled);
+		Assert.False(Jump.renderer.enabled);
+		Stick.AxisX = 1f;
+		Engine.Run(30);
+		Assert.True(X < -5f);
+		Stick.AxisX = 0f;
+		Jump.Pressed = true;
+		Engine.Run(15);
+		Assert.True(Y > 10f);
+		NoErrors();
+	}
+
+	[Fact]
 	public void WithTheDPadSavedTheJoystickIsHiddenAndTheButtonsAndGamepadMoveThePlayer()
 	{
 		PlayerPrefs.SetInt("JoystickControls", 0);

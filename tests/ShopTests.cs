@@ -295,6 +295,22 @@ public class ShopTests : EngineTest
 	}
 
 	[Fact]
+	public void TheRewardedVideoNotReadyShowsTheNoticeAndLeavesTheStoreUsable()
+	{
+		PlayerPrefs.SetInt("PlayerCoins", 100);
+		Open();
+		UnityEngine.Object.Destroy(UnityAdController.Manager.gameObject);
+		Click(shop.Button_Coins);
+		Click(shop.Button_Action);
+		Assert.Contains("INCENTIVE PROGRAM", shop.Text_NetworkErrorMsg.Text);
+		Click(shop.Button_NetworkError);
+		Assert.False(shop.NetworkErrorContainer.activeSelf);
+		Assert.False(shop.LoadingScreen.activeSelf);
+		Assert.Equal(100, PlayerPrefs.GetInt("PlayerCoins"));
+		NoErrors();
+	}
+
+	[Fact]
 	public void NoNetworkShowsTheNoticeAndBuysNothing()
 	{
 		Application.internetReachability = NetworkReachability.NotReachable;

@@ -58,7 +58,7 @@ public class InputControlsManager : MonoBehaviour
        }  
 		
 		if (obj.renderer)
-			obj.renderer.active = val;
+			obj.renderer.enabled = val;
 		
 	}
 	

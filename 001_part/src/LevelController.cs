@@ -739,7 +739,7 @@ LevelLoadDoor.LevelToLoadName = "SKATE SHOP";
 		if (gamePaused == false) Time.timeScale = 1;
 		QuitScreen.SetActive(false);
 		Sound_BackButton.Play();
-		AudioListener.volume = 1f * PlayerPrefs.GetFloat("MusicVolume");
+		AudioListener.volume = (gamePaused ? 0.2f : 1f) * PlayerPrefs.GetFloat("MusicVolume");
 	}
 	
 	public void Quit()
@@ -750,8 +750,8 @@ LevelLoadDoor.LevelToLoadName = "SKATE SHOP";
 	
 	
 	/// <summary>
-	/// Losing focus freezes time and audio; regaining it always sets timeScale to 1, even if the
-	/// game was paused.
+	/// Losing focus freezes time and audio; regaining it sets timeScale back to 1 unless the game
+	/// is paused or the quit prompt is open.
 	/// </summary>
 	public void OnApplicationFocus(bool focusStatus) 
 	{
@@ -762,7 +762,7 @@ LevelLoadDoor.LevelToLoadName = "SKATE SHOP";
 		 }
 		 else 
 		 {
-			Time.timeScale = 1;
+			if (gamePaused == false && !QuitScreen.activeSelf) Time.timeScale = 1;
 			AudioListener.pause = false;
 		 }
 	}

@@ -478,6 +478,7 @@ public class LevelSelectController : MonoBehaviour {
 	/// false uses spawnPointA.
 	/// </summary>
 	public virtual IEnumerator ToPreviousWorld() {
+		transitionStarted = true;
 		PreOrNext = true;
 		FadeOut();
 		// 0.5 s matches the FadeOut material fade length.
@@ -486,6 +487,7 @@ public class LevelSelectController : MonoBehaviour {
 	}
 
 	public virtual IEnumerator ToNextWorld() {
+		transitionStarted = true;
 		PreOrNext = false;
 		FadeOut();
 		yield return new WaitForSeconds(0.5f);
@@ -577,10 +579,11 @@ public class LevelSelectController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Checked every frame; while a collider stays hit, a new transition coroutine starts each
-	/// frame. The previous world wins if both are hit.
+	/// Checked every frame; a transition starts once, when a collider is hit and no transition has
+	/// started yet. The previous world wins if both are hit.
 	/// </summary>
 	public virtual void WholeNewWorld () {
+		if(transitionStarted) return;
 		if(PrevCol.Hit == true)
 			StartCoroutine(ToPreviousWorld());
 		else if(NextCol.Hit == true)
@@ -660,7 +663,7 @@ public class LevelSelectController : MonoBehaviour {
 		if(!gamePaused) Time.timeScale = 1;
 		QuitScreen.SetActive(false);
 		Sound_BackButton.Play();
-		AudioListener.volume = (1f * PlayerPrefs.GetFloat("MusicVolume"));
+		AudioListener.volume = ((gamePaused ? 0.2f : 1f) * PlayerPrefs.GetFloat("MusicVolume"));
 	}
 	
 	public virtual void Quit() {
@@ -669,8 +672,8 @@ public class LevelSelectController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Losing focus freezes time and audio; regaining it sets timeScale to 1 even if the game was
-	/// paused or the quit dialog was open.
+	/// Losing focus freezes time and audio; regaining it sets timeScale back to 1 unless the game
+	/// is paused or the quit dialog is open.
 	/// </summary>
 	public virtual void OnApplicationFocus(bool focusStatus) {
 		if (!focusStatus)
@@ -680,7 +683,7 @@ public class LevelSelectController : MonoBehaviour {
 		}
 		else
 		{
-			Time.timeScale = 1;
+			if(!gamePaused && !QuitScreen.activeSelf) Time.timeScale = 1;
 			AudioListener.pause = false;
 		}
 	}
