@@ -154,7 +154,7 @@ public class LevelEndController : MonoBehaviour {
           AudioListener.pause = true;
       }
       else { 
-          Time.timeScale = 1;
+          if (!QuitScreen.activeSelf) Time.timeScale = 1;
           AudioListener.pause = false;
       }
    }

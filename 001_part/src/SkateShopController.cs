@@ -1892,7 +1892,7 @@ public class SkateShopController : MonoBehaviour{
 			AudioListener.pause = true;
 		}
 		else {
-			Time.timeScale = 1;
+			if(!QuitScreen.activeSelf) Time.timeScale = 1;
 			AudioListener.pause = false;
 		}
 	}

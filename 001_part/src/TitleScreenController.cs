@@ -119,7 +119,7 @@ public class TitleScreenController : MonoBehaviour {
 	        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetButtonDown("BackXbox"))
 				ExitGame();
 		
-		if (Input.GetButton("Button1") || Input.GetButton("Button2")) {
+		if (Input.GetButtonDown("Button1") || Input.GetButtonDown("Button2")) {
 			if (PanelManager.CurrentPanel != null && PanelManager.CurrentPanel.name != "Main Panel" && PanelManager.CurrentPanel.name != "Main Panel Console")
 				Sound_BackButton.Play();
 			GoBack();
@@ -130,7 +130,7 @@ public class TitleScreenController : MonoBehaviour {
 			print("Level Unlock");
 		}
 		
-		if (Input.GetButton("Button1") && QuitScreen.activeSelf) {
+		if (Input.GetButtonDown("Button1") && QuitScreen.activeSelf) {
 			Sound_BackButton.Play();
 			CancelExit();
 		}
