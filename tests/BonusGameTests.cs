@@ -146,6 +146,22 @@ public class InvadersTests : BonusLevel
 		Assert.Equal(new[] { "Level0-1" }, Loads);
 		NoErrors();
 	}
+
+	// Started mid-second, as after any level load, a countdown runs its whole length and shows its minutes.
+	[Fact]
+	public void ACountdownStartedMidSecondRunsItsWholeLengthAndShowsItsMinutes()
+	{
+		Engine.RunSeconds(0.5f);
+		Timer timer = Countdown(75f, "Level0-1");
+		Engine.Run(1);
+		Assert.Equal("1:15.0", timer.Display.Text);
+		Engine.RunSeconds(74.7f);
+		Assert.Equal("00.3", timer.Display.Text);
+		Assert.Empty(Loads);
+		Engine.RunSeconds(0.4f);
+		Assert.Equal(new[] { "Level0-1" }, Loads);
+		NoErrors();
+	}
 }
 
 public class GunRangeTests : BonusLevel
@@ -237,10 +253,25 @@ public class GunRangeTimerTests : BonusLevel
 		Assert.Equal("01.05", waiting.TextDisplay.Text);
 		waiting.SendMessage("BeginTimer");
 		Engine.Run(75);
-		Assert.Equal("1.03", waiting.TextDisplay.Text);
+		Assert.Equal("1.04", waiting.TextDisplay.Text);
 		Assert.Equal("01.5", tenths.TextDisplay.Text);
 		Assert.Equal("01.52", hundreths.TextDisplay.Text);
 		Assert.Equal(new[] { "1", "03", "4" }, new[] { children.TextDisplayMin.Text, children.TextDisplaySec.Text, children.TextDisplayTenths.Text });
+		NoErrors();
+	}
+
+	// Started by a message mid-second, a timer counts from that moment.
+	[Fact]
+	public void ATimerStartedMidSecondCountsFromThatMoment()
+	{
+		Timer1 down = Clock(TimerType.CountDown, DisplayType.Tenths, 90f), up = Clock(TimerType.CountUp, DisplayType.Tenths, 0f);
+		down.StartOnLevelLoad = up.StartOnLevelLoad = false;
+		Engine.RunSeconds(0.5f);
+		down.SendMessage("BeginTimer");
+		up.SendMessage("StartCountUp");
+		Engine.RunSeconds(1f);
+		Assert.Equal("89.0", down.TextDisplay.Text);
+		Assert.Equal("01.0", up.TextDisplay.Text);
 		NoErrors();
 	}
 

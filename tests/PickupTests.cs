@@ -42,6 +42,17 @@ public abstract class PickupLevel : LevelTest
 		return block;
 	}
 
+	// A bullet block as a level holds it, firing the block-shot prefab.
+	protected static BulletBlock ShotBlock(BulletType type, Vector3 at)
+	{
+		BulletBlock block = Box("BulletBlock", at, Vector3.one * 4f).AddComponent<BulletBlock>();
+		block.type = type;
+		block.gameObject.AddComponent<AudioSource>();
+		block.VisualObject = Make("VisualBox", block.gameObject).AddComponent<Animation>().transform;
+		block.Projectile = Projectile("Objects/BlockShot").transform;
+		return block;
+	}
+
 	protected static GameObject[] Live(string name) { return Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ToArray(); }
 
 	protected static void Tap(UIButton button) { POINTER_INFO p = new POINTER_INFO(); p.evt = POINTER_INFO.INPUT_EVENT.TAP; button.OnInput(ref p); }
@@ -263,10 +274,7 @@ public class PickupTests : PickupLevel
 		Ammo("Gun", 5, 20);
 		Projectile("Objects/PlayerProjectile 0");
 		BuildLevel();
-		BulletBlock block = Box("BulletBlock", new Vector3(-12f, 2f, 0f), Vector3.one * 4f).AddComponent<BulletBlock>();
-		block.gameObject.AddComponent<AudioSource>();
-		block.VisualObject = Make("VisualBox", block.gameObject).AddComponent<Animation>().transform;
-		block.Projectile = Projectile("Objects/BlockShot").transform;
+		ShotBlock(BulletType.Single, new Vector3(-12f, 2f, 0f));
 		Settle();
 		Fire();
 		Fire();
@@ -275,6 +283,42 @@ public class PickupTests : PickupLevel
 		Engine.Run(20);
 		GameObject[] shots = Live("PlayerProjectile(Clone)").Where(s => s.rigidbody.velocity.x == -20f).ToArray();
 		Assert.Equal(2, shots.Length);
+		NoErrors();
+	}
+
+	// Hit from below by the player, a triple block fires up and to both sides; its shots spare the block and each other.
+	[Fact]
+	public void ATripleBulletBlockFiresShotsThatSpareTheBlockAndEachOther()
+	{
+		ShotBlock(BulletType.Triple, new Vector3(0f, 10f, 0f));
+		GameObject player = Box("Player", new Vector3(0f, 5f, 0f), new Vector3(2f, 4f, 2f));
+		player.tag = "Player";
+		player.AddComponent<Rigidbody>().velocity = new Vector3(0f, 10f, 0f);
+		Engine.RunUntil(() => Live("PlayerProjectile(Clone)").Length > 0, 50);
+		Engine.Run(2);
+		ProjectilePlayer[] shots = Live("PlayerProjectile(Clone)").Select(s => s.GetComponent<ProjectilePlayer>()).ToArray();
+		Assert.Equal(new[] { -10f, 0f, 10f }, shots.Select(s => s.rigidbody.velocity.x).OrderBy(x => x));
+		Assert.All(shots, s => Assert.True(s.rigidbody.velocity.y > 0f && s.lifeAmount == 5f));
+		NoErrors();
+	}
+
+	// A points platform scores the player's landing by its distance from the centre, once: landing again adds nothing.
+	[Fact]
+	public void APointsPlatformScoresOnlyTheFirstLanding()
+	{
+		GameObject platform = Make("Platform");
+		platform.transform.localScale = new Vector3(10f, 1f, 4f);
+		platform.AddComponent<BoxCollider>();
+		platform.AddComponent<Renderer>();
+		PlatformPoints score = platform.AddComponent<PlatformPoints>();
+		GameObject player = Box("Player", new Vector3(2.5f, 3f, 0f), new Vector3(1f, 2f, 1f));
+		player.tag = "Player";
+		player.AddComponent<Rigidbody>();
+		Engine.RunSeconds(1f);
+		Assert.Equal(500, score.points);
+		player.rigidbody.velocity = new Vector3(0f, 5f, 0f);
+		Engine.RunSeconds(2f);
+		Assert.Equal(500, score.points);
 		NoErrors();
 	}
 

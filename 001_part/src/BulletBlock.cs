@@ -69,14 +69,18 @@ public class BulletBlock : MonoBehaviour
 					yield return new WaitForSeconds(0.3f);
 					isActive = true;
 					break;
-				// Triple sets up no IgnoreCollision, so its projectiles can hit the block and each
-				// other.
 				case BulletType.Triple:
 					var powerUpT1 = (Transform)Instantiate(Projectile, transform.position, Quaternion.identity);
 					var powerUpT2 = (Transform)Instantiate(Projectile, transform.position, Quaternion.identity);
 					var powerUpT3 = (Transform)Instantiate(Projectile, transform.position, Quaternion.identity);
 					var angleT1 = new Vector3(.5f,.5f,0);
 					var angleT2 = new Vector3(-.5f,.5f,0);
+					Physics.IgnoreCollision(powerUpT1.collider,collider);
+					Physics.IgnoreCollision(powerUpT2.collider,collider);
+					Physics.IgnoreCollision(powerUpT3.collider,collider);
+					Physics.IgnoreCollision(powerUpT1.collider,powerUpT2.collider);
+					Physics.IgnoreCollision(powerUpT1.collider,powerUpT3.collider);
+					Physics.IgnoreCollision(powerUpT2.collider,powerUpT3.collider);
 					
 					powerUpT1.rigidbody.velocity = newAngle * projectileSpeed;	
 					powerUpT2.rigidbody.velocity = Vector3.Project(newAngle, angleT1) * projectileSpeed;

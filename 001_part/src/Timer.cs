@@ -3,7 +3,7 @@ using UnityEngine;
 public class Timer : MonoBehaviour {
 	
 public SpriteText Display;
-	private int startTime;
+	private float startTime;
 	private float restSeconds;
 	private int displayMinutes;
 
@@ -18,8 +18,8 @@ public SpriteText Display;
 
 	public void Start (){
 		displayMinutes = 0;
-		// Truncated to whole seconds, so the first displayed second can be up to one second short.
-		startTime = (int)Time.time;
+		// Kept to the fraction of a second, so the countdown runs its whole length.
+		startTime = Time.time;
 
 		if(countDown == false){ //If countdown is wrong, i.e. set to count up then set the countdown seconds to 0
 			countDownSeconds = 0;}}
@@ -45,8 +45,8 @@ public SpriteText Display;
 		if(secondsClock>=60){
 			secondsClock-=(60*displayMinutes);}
 
-		// Only index 1 is used, so minutes are never shown; output looks like "05.3".
-		string textClock= string.Format("{1:00.0}",
+		// Minutes show only from one minute on; output looks like "05.3" or "2:05.0".
+		string textClock= string.Format(displayMinutes > 0 ? "{0}:{1:00.0}" : "{1:00.0}",
             displayMinutes, secondsClock ) ;
 
 		Display.Text = textClock;}}

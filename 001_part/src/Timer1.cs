@@ -37,7 +37,7 @@ public class Timer1 : MonoBehaviour {
 	//used over and over
 	
 	public float Delay; //Delay before the method is invoked
-	private int startTime;
+	private float startTime;
 	
 	[HideInInspector] //To keep track of time and minimise variable
 	public int Minutes;
@@ -81,7 +81,7 @@ public class Timer1 : MonoBehaviour {
     public void BeginTimer (){ //used as a differnet starttimer, to be used with object that have it set from the beginning
 		TimerActive = true;
 		Minutes = 0;
-		startTime =   (int)Time.time;
+		startTime =   Time.time;
 		
 		if (type == TimerType.CountUp) //If countup is selected
 			TimerLengthInSeconds = 0; //time length is 0, else countdown is selected and must be set in editor
@@ -95,7 +95,7 @@ public class Timer1 : MonoBehaviour {
 	public void StartCountUp (){ // a support function to be used with the particular usage of "timer resets+start timer,
 	//mainly finished levels and countout timers
 		type = TimerType.CountUp;
-		startTime = (int)Time.time;
+		startTime = Time.time;
 		TimerActive = true;}
 	
 	public void SetNewTime (float NewTime){ // To change its time and Display properly
@@ -126,17 +126,17 @@ public class Timer1 : MonoBehaviour {
 		switch(display){
 			
 		case DisplayType.Seconds:
-			displayTime = string.Format("{0:D2}",TimerSpan.Seconds);
+			displayTime = string.Format("{0:D2}",(int)currentTime);
 			break;
 		case DisplayType.Tenths:
 			// Milliseconds divided by 100 is integer division, so Round does nothing: 870 ms gives
 			// 8.
 			tenths =  Mathf.Round( (TimerSpan.Milliseconds/ 100)) ;
-			displayTime = String.Format("{0:D2}.{1:0}", TimerSpan.Seconds,tenths);
+			displayTime = String.Format("{0:D2}.{1:0}", (int)currentTime,tenths);
 			break;
 		case DisplayType.Hundreths:
 			float hundreths =  Mathf.Round((TimerSpan.Milliseconds / 10)) ;
-			displayTime = String.Format("{0:D2}.{1:00}", TimerSpan.Seconds,hundreths);
+			displayTime = String.Format("{0:D2}.{1:00}", (int)currentTime,hundreths);
 			break;
 		case DisplayType.MinutesWithSeconds:
 			displayTime = String.Format("{0:D2}.{1:D2}", TimerSpan.Minutes,TimerSpan.Seconds);
@@ -164,7 +164,6 @@ public class Timer1 : MonoBehaviour {
 		if(TimerActive == false)  //If timer is off, dont continue with counting down or up
 			return;
 		
-		// startTime is whole seconds, so elapsed time can read up to one second high.
 		float time = Time.time - startTime;  //start the timer if its on
 		
 		switch(type){
