@@ -9,7 +9,8 @@ public class AnimationLoop : MonoBehaviour
 
 	public virtual void OnEnable( )
 	{
-		// Each enable adds another 3-second repeat, and nothing here cancels it.
+		// Each enable restarts the one 3-second repeat.
+		CancelInvoke("Transition");
 		InvokeRepeating("Transition", 3, 3);
 	}
 

@@ -79,6 +79,6 @@ public class FacialAnimation : MonoBehaviour {
 		if(faceTexture != null && faceTexture.Length > 0) FaceMaterials.mainTexture = faceTexture[PlayerPrefs.GetInt("CurrentSuit")];
 		else FaceMaterials.mainTexture = RandomFaceTexture[0];
 		
-		renderer.sharedMaterials[1].mainTexture = texture;
+		renderer.sharedMaterials[materialID].mainTexture = texture;
 	}
 }

@@ -34,6 +34,7 @@ public class LevelEndController : MonoBehaviour {
 		// Assumes currentLevel is at least 5 characters long; a shorter name throws.
 		eventData ["LevelName"] = ("LEVEL " + LevelLoadDoor.currentLevel.Substring(5));
 		eventData ["Score"] = 0;
+		EveryPlayController.Manager.SetMetadata(eventData);
 		EveryPlayController.Manager.Stop();
 	}
 	else EveryplayShareButton.SetActive(false);

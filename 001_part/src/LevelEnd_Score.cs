@@ -447,7 +447,7 @@ public class LevelEnd_Score : MonoBehaviour
 				}
 				
 				RobotoCinematic.SendMessage("SetFacialExpression", "_TongueSmile_");
-				RobotoEyeObject.renderer.sharedMaterials[EyeMaterialID].mainTexture = EyeTextures[1];
+				RobotoEyeObject.renderer.materials[EyeMaterialID].mainTexture = EyeTextures[1];
 				
 				_PlayerCoins += 150;
 				GoldTextNumber.Text = "150";

@@ -322,8 +322,8 @@ public class LevelEnd_ScorePark : MonoBehaviour {
 					if (PlayerPrefs.GetInt(LevelLoadDoor.currentLevel) < 4) {
 						PlayerPrefs.SetInt(LevelLoadDoor.currentLevel, 4);
 					}
-					RobotoHeadObject.renderer.sharedMaterials[FaceMaterialID].mainTexture = FaceTextures[2];
-					RobotoEyeObject.renderer.sharedMaterials[EyeMaterialID].mainTexture = EyeTextures[1];
+					RobotoHeadObject.renderer.materials[FaceMaterialID].mainTexture = FaceTextures[2];
+					RobotoEyeObject.renderer.materials[EyeMaterialID].mainTexture = EyeTextures[1];
 				}
 				
 				

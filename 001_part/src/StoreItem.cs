@@ -127,8 +127,11 @@ public class StoreItem : MonoBehaviour {
 	 Active = false;
      CurrentyLookingAt = false;
      PlayerUpgrade.ItemLookAt = false;
+	transform.parent = null;
 	transform.position = OriginalPosition;
 	transform.rotation = OriginalRotation;
+	if(BodySuit)
+		transform.localScale = new Vector3(7,7,7);
 	(gameObject.GetComponent (typeof(Rotate)) as Rotate).Speed = 0; //Stop its movement so it stays in its original Shop Position
 	
 	if(!BodySuit){
