@@ -48,6 +48,18 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip) { PlayedOneShots.Add(clip); }
 
+		// As Unity does: a new "One shot audio" object at the position plays the clip and is destroyed at its end.
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
+		{
+			GameObject go = new GameObject("One shot audio");
+			go.transform.position = position;
+			AudioSource source = go.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.volume = volume;
+			source.Play();
+			Destroy(go, clip.length);
+		}
+
 		internal override void EngineTick(float deltaTime)
 		{
 			if(!playing || AudioListener.pause) return;
