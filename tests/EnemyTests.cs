@@ -71,6 +71,18 @@ public abstract class EnemyLevel : LevelTest
 		return e;
 	}
 
+	// A robot run by the plain EnemyAI script, heading the given way (1 is +x), with its hit splash and the coin it drops.
+	protected static EnemyAI Walker(Vector3 at, int direction)
+	{
+		EnemyAI e = Robot(at).AddComponent<EnemyAI>();
+		e.movementDirection = direction;
+		e.EnemyObject = e.transform.Find("EnemyMesh").gameObject;
+		e.HitSplash = Fx("HitSplash");
+		e.PickUp = Prefab("Objects/Coin").transform;
+		e.DeathObject = new Transform[0];
+		return e;
+	}
+
 	// An aiming turret as a level holds it: under its root (which squashes when hit), a box with its laser (in front,
 	// where shots leave), its hit splash and its mesh.
 	protected static Turret Turret(Vector3 at)
@@ -165,6 +177,53 @@ public class EnemyTests : EnemyLevel
 	}
 
 	[Fact]
+	public void OnlyAStompFromAboveHurtsAWalkerAndAStompedWalkerDiesWithoutADeathEffect()
+	{
+		BuildLevel();
+		EnemyAI stomped = Walker(new Vector3(-20f, 2f, 0f), 1), touched = Walker(new Vector3(-40f, 2f, 0f), 1);
+		Settle();
+		DropPlayerAt(-20f);
+		Engine.RunSeconds(1f);
+		Assert.True(stomped == null);
+		Assert.Equal(1f, LevelManager.EnemiesKilled);
+		Stick.AxisX = 1f;
+		Assert.True(Engine.RunUntil(() => Player.transform.position.x < -50f, 200));
+		Assert.Equal(1, touched.hitPoints);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AWalkerFacingLeftShootsLeft()
+	{
+		BuildLevel();
+		EnemyAI walker = Walker(new Vector3(30f, 2f, 0f), -1);
+		walker.shooter = true;
+		walker.ShootingFrequency = 0;
+		walker.Projectile = Prefab("Objects/EnemyShot").transform;
+		Engine.Run(1);
+		Assert.Equal(-50f, GameObject.Find("EnemyShot(Clone)").rigidbody.velocity.x);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AShieldedWalkerBlocksShotsFromTheWayItFacesButNotFromBehind()
+	{
+		BuildLevel();
+		EnemyAI guard = Walker(new Vector3(-30f, 2f, 0f), -1);
+		guard.Sheilded = true;
+		guard.SheildHeight = 10f;
+		guard.hitPoints = 3;
+		Settle();
+		Shot(new Vector3(-40f, 2f, 0f), 60f);
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(3, guard.hitPoints);
+		Shot(new Vector3(-20f, 2f, 0f), -60f);
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(2, guard.hitPoints);
+		NoErrors();
+	}
+
+	[Fact]
 	public void AKillDropsABatteryAsOftenAsTheServedChanceSays()
 	{
 		foreach(string[] row in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "webdata", "roboto_getRouletteValues_LIVE.php")).Select(l => l.Split('|')))
@@ -189,6 +248,29 @@ public class EnemyTests : EnemyLevel
 	}
 
 	[Fact]
+	public void EnemiesKilledInASceneWithoutRunTimeScriptsStillDropTheirCoinsAndGo()
+	{
+		PlayerPrefs.SetInt("PlayerHealth", 3);
+		PlayerPrefs.SetInt("GunAmmo", 10);
+		Prefab("Objects/Coin");
+		Jumper(new Vector3(0f, 10f, 0f), 1f);
+		EnemyAI_Dozer dozer = Robot(new Vector3(20f, 10f, 0f)).AddComponent<EnemyAI_Dozer>();
+		dozer.HitPoints = 1f;
+		dozer.EnemyObject = dozer.transform.Find("EnemyMesh").gameObject;
+		dozer.EnemyRenderer = dozer.EnemyObject.renderer;
+		dozer.EyeTextures = new Texture[] { new Texture2D(4, 4), new Texture2D(4, 4) };
+		dozer.DeathFX = Fx("EnemyDeathFX");
+		dozer.DeathObject = new Transform[0];
+		foreach(float x in new[] { 2f, 22f })
+			Tagged("BulletBoxProjectile", "BulletBoxProjectile", new Vector3(x, 10f, 0f), 1f).AddComponent<Rigidbody>().useGravity = false;
+		Engine.Run(2);
+		Assert.Equal(0, Live("Enemy"));
+		Assert.Equal(2, Live("Coin(Clone)"));
+		Assert.Equal(2f, LevelManager.EnemiesKilled);
+		NoErrors();
+	}
+
+	[Fact]
 	public void TheBossDiesOnItsFourthHit()
 	{
 		BuildLevel();
@@ -199,6 +281,7 @@ public class EnemyTests : EnemyLevel
 		alien.BossMesh.AddComponent<Animation>();
 		alien.BossMesh.AddComponent<Alien_Events>().RootObject = boss;
 		alien.MoveSound = new AudioClip();
+		alien.DeathSound = new AudioClip { length = 2f };
 		alien.VulnerableObject = Box("AlienHead", new Vector3(-30f, 10f, 0f), Vector3.one * 4f, false, boss);
 		AlienVulnerable head = alien.VulnerableObject.AddComponent<AlienVulnerable>();
 		head.RootObject = boss;
@@ -220,6 +303,7 @@ public class EnemyTests : EnemyLevel
 		Assert.True(alien == null);
 		Assert.Equal(1f, LevelManager.EnemiesKilled);
 		Assert.Equal(1, PlayerPrefs.GetInt("TotalEnemiesDestroyed"));
+		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)), a => ((AudioSource)a).clip == alien.DeathSound && ((AudioSource)a).isPlaying);
 		NoErrors();
 	}
 
@@ -236,6 +320,29 @@ public class EnemyTests : EnemyLevel
 		Engine.RunUntil(() => Health < 3f, 200);
 		Assert.Equal(2f, Health);
 		Assert.Equal(0, Live("TurretShell(Clone)"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void AHitTurretShowsItsLaserAgainAndStopsSplashingWhetherItAimsOrFiresOnItsOwn()
+	{
+		BuildLevel();
+		Turret aiming = Turret(new Vector3(-30f, 2f, 0f)), auto = Turret(new Vector3(-60f, 2f, 0f));
+		auto.AutoFire = true;
+		aiming.Projectile = auto.Projectile = Prefab("Objects/TurretShell").transform;
+		aiming.HitPoints = auto.HitPoints = 10;
+		Settle();
+		Shot(new Vector3(-24f, 2f, 0f), -60f);
+		Shot(new Vector3(-54f, 2f, 0f), -60f);
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(9, aiming.HitPoints);
+		Assert.Equal(9, auto.HitPoints);
+		aiming.SendMessage("ActivateAI");
+		auto.SendMessage("ActivateAI");
+		Engine.RunSeconds(1f);
+		Assert.True(aiming.transform.Find("Turret_Laser").renderer.enabled);
+		Assert.False(aiming.transform.Find("EnemyHitSplash").particleEmitter.emit);
+		Assert.False(auto.transform.Find("EnemyHitSplash").particleEmitter.emit);
 		NoErrors();
 	}
 
@@ -275,6 +382,34 @@ public class EnemyTests : EnemyLevel
 		Engine.RunSeconds(1f);
 		Assert.True(robot.rigidbody.velocity.x > 50f);
 		NoErrors();
+	}
+
+	[Fact]
+	public void ALauncherPatrolsAndShootsOnlyAsItsFlagsSay()
+	{
+		BuildLevel();
+		EnemyAI_Launcher patroller = Launcher(new Vector3(-40f, 2f, 0f), "PatrolShot"), shooter = Launcher(new Vector3(-100f, 2f, 0f), "GuardShot");
+		patroller.Patroller = true;
+		shooter.Shooter = true;
+		Engine.RunSeconds(1.5f);
+		Assert.True(patroller.transform.position.x > -38f);
+		Assert.Equal(0, Live("PatrolShot(Clone)"));
+		Assert.True(Live("GuardShot(Clone)") > 0);
+		NoErrors();
+	}
+
+	// A robot run by EnemyAI_Launcher, woken as the player arrives, firing the named shot every half second.
+	static EnemyAI_Launcher Launcher(Vector3 at, string shot)
+	{
+		EnemyAI_Launcher l = Robot(at).AddComponent<EnemyAI_Launcher>();
+		l.EnemyObject = l.transform.Find("EnemyMesh").gameObject;
+		l.EnemyRenderer = l.EnemyObject.renderer;
+		l.EyeTextures = new Texture[] { new Texture2D(4, 4), new Texture2D(4, 4) };
+		l.Projectile = Prefab("Objects/" + shot).transform;
+		l.ProjectileTarget = l.transform;
+		l.ShootFrequency = new Vector2(0.5f, 0.5f);
+		Waker(l, 10f - at.x);
+		return l;
 	}
 }
 

@@ -97,9 +97,9 @@ void  Update()  {
         Transform shot = null;
 						shot = (Transform)Instantiate(Projectile, transform.position, Quaternion.identity);		// Instantiate projectile at enemy location
 						
-						// Non-flyer shots always travel in +x at speed 50 regardless of
-						// movementDirection.
-						if (flyer == false) shot.rigidbody.velocity = new Vector3 (1, 0, 0) *50;
+						// Non-flyer shots travel along movementDirection, the way the enemy faces, at
+						// speed 50.
+						if (flyer == false) shot.rigidbody.velocity = new Vector3 (movementDirection, 0, 0) *50;
 						else shot.rigidbody.AddForce(100 * movementDirection, 400,0);                                      // if it's a flyer, shoot down slightly
 						
 						// Without this the projectile would collide with the enemy that spawned it
@@ -192,7 +192,7 @@ public	void KillEnemy() {                          // Kills the enemy and genera
 	Destroy(debrisObject.gameObject, 3); // destroy the object if it doesn't already exist in 3 seconds
 	}
 						
-	Instantiate(DeathFX, transform.position, Quaternion.identity);          // Create an explosion (if one exists) on enemy death
+	if (DeathFX) Instantiate(DeathFX, transform.position, Quaternion.identity);          // Create an explosion (if one exists) on enemy death
 	// Destroying here ends all further collision handling for this enemy.
 	Destroy(gameObject);                                                    // Finally... destroy the Enemy
 	}
@@ -240,7 +240,7 @@ void OnCollisionEnter(Collision collision) {        // Check for collision with 
  if (crawler == true && collision.gameObject.tag =="Ground") activePlatform = collision.gameObject;     // Assume it's the ground, but if it's too steep, it'll stop trying to find the bouncepoint
  
  if (collision.gameObject.tag == "Player")                  // Hit the player in the head!
- if (contact.normal.y * gravityDirection <0.7f * gravityDirection)          // Enemy got hit on the head - we're more tolerant here, as it's too punishing to die when only slightly off
+ if (-contact.normal.y * gravityDirection > 0.7f)          // Enemy got hit on the head - we're more tolerant here, as it's too punishing to die when only slightly off
     {
 	audio.PlayOneShot(HitSound);                            // This and the other sound (exlcuded due to redundancy) play a sound for player death on contact or enemy hit
 	// GetComponent can return null; anything tagged Player without a PlayerControl would make this
@@ -264,7 +264,7 @@ if (collision.gameObject.tag == "PlayerProjectile")         // PlayerProjectiles
     
     if (Sheilded == true)                                   // We're sheilded enemy, check to see if we are sheilded in the area we got hit
         if (contact.point.y < collider.bounds.center.y + SheildHeight)
-            if (contact.normal.x < 0)
+            if (contact.normal.x * movementDirection < 0)
         {
 			EnemyObject.animation.Play("Block");            // It worked! We're sheilded. Play the block animation and block the projectile
 			EnemyObject.animation.PlayQueued("Walk");       // Reset animation

@@ -29,8 +29,8 @@ private GameObject RunTimeScripts;                      // Runtime scripts - ach
  
 		
 void Start(){
-	// If no object of that name exists, RunTimeScripts stays null and BossDead will throw when
-	// sending the achievement message.
+	// If no object of that name exists, RunTimeScripts stays null and BossDead skips the
+	// achievement message.
 	if (GameObject.Find("RunTimeScripts") !=null) RunTimeScripts = GameObject.Find("RunTimeScripts");
 	Active = false;									// Don't activate battle yet.
 }
@@ -73,8 +73,8 @@ public void BossDead(){										// This function is called from another method 
     int Total = PlayerPrefs.GetInt("TotalEnemiesDestroyed");
     Total +=1;
     PlayerPrefs.SetInt("TotalEnemiesDestroyed", Total);
-    RunTimeScripts.SendMessage("EnemyAchievements");    // Tell the achievement system that we've killed the boss
-	audio.PlayOneShot(DeathSound);							// Play dying screaming
+    if (RunTimeScripts != null) RunTimeScripts.SendMessage("EnemyAchievements");    // Tell the achievement system that we've killed the boss
+	AudioSource.PlayClipAtPoint(DeathSound, transform.position);	// Play dying screaming
 
 	Instantiate(DeathFX, VulnerableObject.transform.position, Quaternion.identity);
 						

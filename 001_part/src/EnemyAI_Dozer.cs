@@ -237,7 +237,7 @@ public class EnemyAI_Dozer : MonoBehaviour
         current++;
         PlayerPrefs.SetInt("TotalEnemiesDestroyed", current);
         // RunTimeScripts is only set in Awake when that object exists in the scene.
-        RunTimeScripts.SendMessage("EnemyAchievements");
+        if(RunTimeScripts != null) RunTimeScripts.SendMessage("EnemyAchievements");
         Vector3 dropPosition = EnemyTransform.position;
         int AmmoCount = 0;
         int currentGun = PlayerPrefs.GetInt("CurrentGun");
@@ -309,7 +309,7 @@ public class EnemyAI_Dozer : MonoBehaviour
         // ground from the underside while level, or from above while turned about 180 degrees,
         // marks the enemy upside down, which stops its drive force for good.
         if(Mathf.Abs(contact.normal.y) > 0.899999976f && collision.gameObject.CompareTag("Ground")) {
-            if(contact.normal.y < 0 && EnemyTransform.localEulerAngles.z < 1 && EnemyTransform.localEulerAngles.z > -1) {
+            if(contact.normal.y < 0 && (EnemyTransform.localEulerAngles.z < 1 || EnemyTransform.localEulerAngles.z > 359)) {
                 UpsideDown = true;
             }
             if(contact.normal.y > 0 && EnemyTransform.localEulerAngles.z < 181 && EnemyTransform.localEulerAngles.z > 179) {

@@ -197,8 +197,8 @@ public class EnemyAI_Jumper : MonoBehaviour {
 	   Vector3 eulerAngles = transform.localEulerAngles;
 	   eulerAngles.y = yAngle; 
 	   transform.localEulerAngles = eulerAngles;
+	   UpdateShoot();
 		}
-	UpdateShoot();
 	}
 	
 	public void UpdateShoot()
@@ -298,7 +298,7 @@ public class EnemyAI_Jumper : MonoBehaviour {
 	int EnemiesKilled = PlayerPrefs.GetInt("TotalEnemiesDestroyed");
 	EnemiesKilled++;
 	PlayerPrefs.SetInt("TotalEnemiesDestroyed",EnemiesKilled);
-	RunTimeScripts.SendMessage("EnemyAchievements");
+	if (RunTimeScripts != null) RunTimeScripts.SendMessage("EnemyAchievements");
 	
 	Vector3 vel = Vector3.zero; 
 	int CurrentGun = PlayerPrefs.GetInt("CurrentGun");

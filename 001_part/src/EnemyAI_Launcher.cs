@@ -117,7 +117,9 @@ public class EnemyAI_Launcher : MonoBehaviour {
 			else {
 				//Robot is not hit and active; time to begin the enemy updates
 				UpdateBlink();
-				UpdateShoot();
+				if (Pursuer == true) UpdatePursuit();
+				else if (Patroller == true && TurningAround == false && OnGround == true) UpdatePatrol();
+				if (Shooter == true) UpdateShoot();
 			}
 		}
 	}
@@ -404,9 +406,9 @@ public class EnemyAI_Launcher : MonoBehaviour {
 		// near-vertical normal (|y| > 0.9) is needed before the ground is checked.
 		if (Mathf.Abs(contact.normal.y) > 0.9f) { //Horizonal contact only 
 			if (collision.gameObject.CompareTag("Ground")) {
-				// Euler z is read back in the range 0 to 360, so the "> -1" side never matters. In
-				// effect only z just above 0 counts when the normal points down.
-				if (contact.normal.y < 0) if (EnemyTransform.localEulerAngles.z < 1 && EnemyTransform.localEulerAngles.z > -1) UpsideDown = true;
+				// Euler z is read back in the range 0 to 360, so a slight negative tilt reads just
+				// under 360 and counts as level too when the normal points down.
+				if (contact.normal.y < 0) if (EnemyTransform.localEulerAngles.z < 1 || EnemyTransform.localEulerAngles.z > 359) UpsideDown = true;
 				if (contact.normal.y > 0) if (EnemyTransform.localEulerAngles.z < 181 && EnemyTransform.localEulerAngles.z > 179) UpsideDown = true;
 			}
 		}

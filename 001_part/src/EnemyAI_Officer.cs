@@ -450,7 +450,7 @@ public class EnemyAI_Officer : MonoBehaviour
         PlayerPrefs.SetInt("TotalEnemiesDestroyed", TotalEnemiesDestroyed);
         
         //Check to see if any achievements are unlocked
-        RunTimeScripts.SendMessage("EnemyAchievements");
+        if(RunTimeScripts != null) RunTimeScripts.SendMessage("EnemyAchievements");
         
         //Spawn pickups.
         Vector3 SpawnPosition = EnemyTransform.position;
@@ -573,7 +573,7 @@ public class EnemyAI_Officer : MonoBehaviour
             {
                 // Becomes upside down only when touching a ceiling while upright (z≈0) or a floor
                 // while flipped (z≈180). Either case stops all drive force.
-                if(EnemyTransform.localEulerAngles.z < 1)
+                if(EnemyTransform.localEulerAngles.z < 1 || EnemyTransform.localEulerAngles.z > 359)
                 {
                     if(EnemyTransform.localEulerAngles.z > -1)
                     {   

@@ -272,7 +272,7 @@ public class EnemyAI_Welder : MonoBehaviour {
 		sum ++;
 		PlayerPrefs.SetInt("TotalEnemiesDestroyed", sum);
 		
-		RunTimeScripts.SendMessage("EnemyAchievements");
+		if(RunTimeScripts != null) RunTimeScripts.SendMessage("EnemyAchievements");
 		
 		Vector3 Pos = EnemyTransform.position;
 		
@@ -352,15 +352,15 @@ public class EnemyAI_Welder : MonoBehaviour {
 	
 	/// <summary>
 	/// Only the first contact point is read. Flat ground (|normal.y| &gt; 0.9) sets UpsideDown in
-	/// two cases: the normal points down with z rotation below 1, or it points up with z strictly
-	/// between 179 and 181.
+	/// two cases: the normal points down with z rotation within 1 of 0, or it points up with z
+	/// strictly between 179 and 181.
 	/// </summary>
 	void OnCollisionEnter (Collision collision) {
 		ContactPoint contact = collision.contacts[0];
 		if(Mathf.Abs(contact.normal.y) > 0.9f){
 			if(collision.gameObject.CompareTag("Ground")){
 				if(contact.normal.y < 0){
-					if(!(EnemyTransform.localEulerAngles.z >= 1)){
+					if(!(EnemyTransform.localEulerAngles.z >= 1 && EnemyTransform.localEulerAngles.z <= 359)){
 						if(!(EnemyTransform.localEulerAngles.z <= -1)){
 							UpsideDown = true;
 						}

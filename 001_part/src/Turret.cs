@@ -78,6 +78,13 @@ public class Turret : MonoBehaviour
 				if(AutoFire)
 				{
 					transform.Rotate( new Vector3 (0, 0, 1) * Time.deltaTime* -50);
+					// Auto-fire turrets are not stunned, so their hit splash is stopped here after
+					// as many steps as a stun lasts.
+					if(HitSplashEmitter.emit && ++HitCounter > 30)
+					{
+						HitCounter = 0;
+						HitSplashEmitter.emit = false;
+					}
 					// Counts physics steps, so with ShootingFequency 100 a shot leaves every 101
 					// steps.
 					TurretCounter +=1;
@@ -202,7 +209,8 @@ public class Turret : MonoBehaviour
 		// The result is truncated to int: 3 hit points minus 1.5 leaves 1.
 		HitPoints = (int)(HitPoints - Amount);
 		
-		// Only aiming turrets are stunned; the laser is hidden until UpdateHit clears EnemyHit.
+		// Only aiming turrets are stunned; the laser is hidden until UpdateHit clears EnemyHit
+		// and shows it again.
 		if(!AutoFire)
 		{
 			EnemyHit = true;
@@ -225,6 +233,7 @@ public class Turret : MonoBehaviour
 			HitCounter = 0;
 			EnemyHit = false;
 			HitSplashEmitter.emit = false;
+			laser.renderer.enabled = true;
 		}
 	}
 	
@@ -235,7 +244,8 @@ public class Turret : MonoBehaviour
 		int EnemiesDestroyed = PlayerPrefs.GetInt("TotalEnemiesDestroyed");
 		EnemiesDestroyed +=1;
 		PlayerPrefs.SetInt("TotalEnemiesDestroyed", EnemiesDestroyed);
-		RunTimeScripts.SendMessage("EnemyAchievements");
+		if(RunTimeScripts != null)
+			RunTimeScripts.SendMessage("EnemyAchievements");
 		
 		Transform PickUpObject = null;
 		
