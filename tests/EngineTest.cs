@@ -37,4 +37,12 @@ public abstract class EngineTest
 	}
 
 	protected static void NoErrors() { Assert.Empty(Debug.Errors); }
+
+	// A press of the device's back key (Escape), held for one frame.
+	protected static void Escape()
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Step();
+		Input.SetKey(KeyCode.Escape, false);
+	}
 }

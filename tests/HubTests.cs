@@ -340,9 +340,7 @@ public class HubTests : EngineTest
 	{
 		BuildHub();
 		Engine.Run(2);
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.Escape, false);
+		Escape();
 		Assert.True(hub.QuitScreen.activeSelf);
 		Assert.Equal(0f, Time.timeScale);
 		Press("Jump");
@@ -360,9 +358,7 @@ public class HubTests : EngineTest
 		Engine.Focus(true);
 		Assert.Equal(0f, Time.timeScale);
 		Press("Pause");
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.Escape, false);
+		Escape();
 		Engine.Focus(false);
 		Engine.Focus(true);
 		Assert.Equal(0f, Time.timeScale);

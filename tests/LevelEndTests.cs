@@ -296,9 +296,7 @@ public class LevelEndTests : LevelEndScene
 		Assert.Equal(pausedAt, Time.time);
 
 		Press("Pause");
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.Escape, false);
+		Escape();
 		Assert.True(LevelController.QuitScreen.activeSelf);
 		Engine.Focus(false);
 		Engine.Focus(true);

@@ -158,13 +158,6 @@ public class TitleMenuTests : EngineTest
 		Engine.Step();
 	}
 
-	static void Escape()
-	{
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.Escape, false);
-	}
-
 	[Fact]
 	public void AFirstRunWritesTheNewGameAndPlayStartsLevelOneThroughTheSplash()
 	{
