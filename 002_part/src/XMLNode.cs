@@ -38,7 +38,7 @@ public class XMLNode:Hashtable
 		{
 			if(asList)
 			{
-				object obj = node = (XMLNode)list[int.Parse(pathElements[i])];
+				node = (XMLNode)list[int.Parse(pathElements[i])];
 				asList = false;
 			}
 			else
