@@ -21,7 +21,7 @@ public class GamePrefs : MonoBehaviour
 		// This overwrites any stored volume with the inspector value on every load.
 		PlayerPrefs.SetFloat("MusicVolume", MusicVolume);
 		
-		FPS_Prefs = (FPS);
+		FPS_Prefs = FPS;
 	}
 	
 	

@@ -18,7 +18,7 @@ public class GravityReverse : MonoBehaviour
 	{
 		// Only the first zone entered flips gravity until the player exits it. Entering while
 		// switching is blocked marks this zone so that its exit re-enables switching.
-		if (PlayerControl.CanSwitchGravity != false)
+		if (PlayerControl.CanSwitchGravity)
 		{	
 			PlayerControl.CanSwitchGravity = false;
 			ExitActive = false;
@@ -54,7 +54,7 @@ public class GravityReverse : MonoBehaviour
 	
 	public void OnTriggerExit () 
 	{
-		if (ExitActive != false)
+		if (ExitActive)
 		{ 
 			PlayerControl.CanSwitchGravity = true;
 		}

@@ -50,7 +50,7 @@ public class ImageButton : MonoBehaviour
 	private Vector3 screenPosMax;
 	
 	private float CurrentMusicVolume;
-	private float CurrentThumbstickMovement;
+	private float CurrentSliderValue;
 	private float CurrentButtonVisible;
 	private float FogVisible;
 	private int ButtonControlsOn;
@@ -248,18 +248,18 @@ public class ImageButton : MonoBehaviour
 		
 		audio.Play();
 		
-		CurrentThumbstickMovement = PlayerPrefs.GetFloat("ThumbstickMovement");
+		CurrentSliderValue = PlayerPrefs.GetFloat("ThumbstickMovement");
 		                          
 		// Steps by 0.1 and is clamped to 0.1–0.5; the clamps also absorb float drift, for example
 		// 0.1+0.1*4 landing just under 0.5.
-		CurrentThumbstickMovement += 0.1f * VolumeAdjustSide;
+		CurrentSliderValue += 0.1f * VolumeAdjustSide;
 		
-		if (CurrentThumbstickMovement  <= 0.1f) CurrentThumbstickMovement  = 0.1f;
-		if (CurrentThumbstickMovement  >= 0.5f) CurrentThumbstickMovement  = 0.5f;
+		if (CurrentSliderValue  <= 0.1f) CurrentSliderValue  = 0.1f;
+		if (CurrentSliderValue  >= 0.5f) CurrentSliderValue  = 0.5f;
 		
-		print (CurrentThumbstickMovement );
+		print (CurrentSliderValue );
 		
-		PlayerPrefs.SetFloat("ThumbstickMovement", CurrentThumbstickMovement);
+		PlayerPrefs.SetFloat("ThumbstickMovement", CurrentSliderValue);
 		
 		ThumbstickButtonManager.SendMessage("UpdateIndicators");
 		
@@ -442,18 +442,18 @@ public class ImageButton : MonoBehaviour
 		
 		audio.Play();
 		
-		CurrentThumbstickMovement = PlayerPrefs.GetFloat("CameraDistance");
+		CurrentSliderValue = PlayerPrefs.GetFloat("CameraDistance");
 		                          
 		// Moves in 0.05 steps between 0.9 and 1, so there are only three positions.
-		CurrentThumbstickMovement += 0.05f * VolumeAdjustSide;
+		CurrentSliderValue += 0.05f * VolumeAdjustSide;
 		
 		// A missing key reads as 0 and is pulled up to 0.9 here.
-		if (CurrentThumbstickMovement  <= 0.9f) CurrentThumbstickMovement  = 0.9f;
-		if (CurrentThumbstickMovement  >= 1f) CurrentThumbstickMovement  = 1f;
+		if (CurrentSliderValue  <= 0.9f) CurrentSliderValue  = 0.9f;
+		if (CurrentSliderValue  >= 1f) CurrentSliderValue  = 1f;
 		
-		print (CurrentThumbstickMovement );
+		print (CurrentSliderValue );
 		
-		PlayerPrefs.SetFloat("CameraDistance", CurrentThumbstickMovement);
+		PlayerPrefs.SetFloat("CameraDistance", CurrentSliderValue);
 		
 		ThumbstickButtonManager.SendMessage("UpdateIndicators");
 		
@@ -495,8 +495,8 @@ public class ImageButton : MonoBehaviour
 		audio.Play();
 		
 		//GET THE SCORES FROM THE CURRENT GAME
-		var LEVEL = LevelManager.CurrentPrefsLevel + "Points";
-		int SCORE = PlayerPrefs.GetInt(LEVEL);
+		var pointsKey = LevelManager.CurrentPrefsLevel + "Points";
+		int SCORE = PlayerPrefs.GetInt(pointsKey);
 		
 		
 		//POST TO APPROPRIATE LEADERBOARD
@@ -517,8 +517,8 @@ public class ImageButton : MonoBehaviour
 		// Expects a Text_SUBMIT object in the scene; it is relabelled DONE and frozen at a fixed
 		// scale.
 		GameObject SBUTTON = GameObject.Find("Text_SUBMIT");
-		TextMesh MYTEXT = SBUTTON.GetComponent(typeof(TextMesh)) as TextMesh;
-		MYTEXT.text = "DONE";
+		TextMesh submitText = SBUTTON.GetComponent(typeof(TextMesh)) as TextMesh;
+		submitText.text = "DONE";
 		SBUTTON.animation.Stop();
 		SBUTTON.transform.localScale = new Vector3(8,8,1);
 		

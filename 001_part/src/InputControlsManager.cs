@@ -52,9 +52,9 @@ public class InputControlsManager : MonoBehaviour
 	/// </summary>
 	private void  RecursiveSetRenderer ( GameObject obj ,   bool val ){
 		
-	   foreach (Transform a in obj.transform)
+	   foreach (Transform child in obj.transform)
        {
-           RecursiveSetRenderer(a.gameObject, val);
+           RecursiveSetRenderer(child.gameObject, val);
        }  
 		
 		if (obj.renderer)

@@ -156,13 +156,13 @@ public class NavButton : MonoBehaviour
 			if (Application.platform == RuntimePlatform.Android)
 			{
 				// Throws if the ID is not all digits.
-				int iach = int.Parse(Achievement);
+				int achievementID = int.Parse(Achievement);
 				
 				if (GameObject.Find("AndroidOpenFeint") != null)
 				{
 					GameObject openFeint = GameObject.Find("AndroidOpenFeint");
 					
-					openFeint.SendMessage("PostAchievement", iach);
+					openFeint.SendMessage("PostAchievement", achievementID);
 				}
 			}
 		}

@@ -11,7 +11,7 @@ public class NewJoystick : MonoBehaviour
 		private bool joyActive;
 		
 		private POINTER_INFO ptr;
-		private bool temp;
+		private bool axisPressed;
 		
 		public void Start()
 		{
@@ -31,7 +31,7 @@ public class NewJoystick : MonoBehaviour
 			{
 				ptr.Reset(0);
 				ptr.evt = POINTER_INFO.INPUT_EVENT.PRESS;
-				temp = true;
+				axisPressed = true;
 				Joystick.OnInput(ref ptr);
 				
 				Vector3 joyPos = JoystickBG.renderer.bounds.center;
@@ -44,11 +44,11 @@ public class NewJoystick : MonoBehaviour
 			}
 			
 			// Joystick let go //
-			else if (temp)
+			else if (axisPressed)
 			{
 				ptr.Reset(0);
 				ptr.evt = POINTER_INFO.INPUT_EVENT.RELEASE;
-				temp = false;
+				axisPressed = false;
 				Joystick.OnInput(ref ptr);
 				
 				Joystick.transform.position = JoystickBG.renderer.bounds.center;
@@ -61,8 +61,8 @@ public class NewJoystick : MonoBehaviour
 			
 			else if (joyActive)
 			{
-				Vector3 worldPos = Input.mousePosition;
-				Vector3 position = GUICam.ScreenToWorldPoint(worldPos);
+				Vector3 mousePos = Input.mousePosition;
+				Vector3 position = GUICam.ScreenToWorldPoint(mousePos);
 				position.z = JoystickBG.position.z;
 				Vector3 move = position - JoystickBG.position;
 				// Clamps the drag to JoystickThresh; with a limit of 5, a drag of 8 becomes 5 in
