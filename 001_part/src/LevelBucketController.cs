@@ -20,8 +20,8 @@ public void Awake(){
 	
 			if (PreRenderObject[i] != null)
 			{
-				Transform sP = (Transform)Instantiate (PreRenderObject[i], transform.position, Quaternion.identity);
-				Destroy(sP.gameObject, 1);
+				Transform spawned = (Transform)Instantiate (PreRenderObject[i], transform.position, Quaternion.identity);
+				Destroy(spawned.gameObject, 1);
 			}
 		}
 	}

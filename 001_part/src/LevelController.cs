@@ -461,9 +461,9 @@ public class LevelController : MonoBehaviour {
 		// Clearing Halfway makes a replay start from the beginning instead of a midway point.
 		PlayerControl.Halfway = false;
 		// Leaving a level by replay, map or shop each counts one attempt.
-		int ta = PlayerPrefs.GetInt("TotalAttempts");
-					ta++;
-					PlayerPrefs.SetInt("TotalAttempts", ta);
+		int attempts = PlayerPrefs.GetInt("TotalAttempts");
+					attempts++;
+					PlayerPrefs.SetInt("TotalAttempts", attempts);
 		FadeOut();
 		// The load waits 1 second, long enough for the 0.5 s fade and the 1 s music fade. Invoke
 		// runs on scaled time, which is why timeScale is set back to 1 above.
@@ -486,9 +486,9 @@ public class LevelController : MonoBehaviour {
 		if (EveryPlayController.Manager && EveryPlayController.Manager.IsRecording()) EveryPlayController.Manager.Stop();
 		PlayerControl.Halfway = false;
 		LevelSelectController.FromLevel = true;
-		int ta = PlayerPrefs.GetInt("TotalAttempts");
-		ta++;
-		PlayerPrefs.SetInt("TotalAttempts", ta);
+		int attempts = PlayerPrefs.GetInt("TotalAttempts");
+		attempts++;
+		PlayerPrefs.SetInt("TotalAttempts", attempts);
 		
 		LoadMap();
 	}
@@ -498,9 +498,9 @@ public class LevelController : MonoBehaviour {
 		gamePaused = false;
 		Time.timeScale = 1;		// unfreeze time
 		PlayerControl.Halfway = false;
-		int ta = PlayerPrefs.GetInt("TotalAttempts");
-		ta++;
-		PlayerPrefs.SetInt("TotalAttempts", ta);
+		int attempts = PlayerPrefs.GetInt("TotalAttempts");
+		attempts++;
+		PlayerPrefs.SetInt("TotalAttempts", attempts);
 		FadeOut();
 		// The shop loads at once, so the fade started just before only has time to begin.
 		LoadShop();

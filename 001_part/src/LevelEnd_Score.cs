@@ -503,34 +503,34 @@ public class LevelEnd_Score : MonoBehaviour
 		int i;
 		int totalDoorsOpen = 0;
 		string prefsString;
-		int numValue;
+		int doorValue;
 		
 		for (i=0; i<3; i++)
 		{
 			prefsString = "Level0-"+(i+1)+"";
-			numValue = PlayerPrefs.GetInt(prefsString);
-			totalDoorsOpen+=numValue;
+			doorValue = PlayerPrefs.GetInt(prefsString);
+			totalDoorsOpen+=doorValue;
 		}
 		
 		for (i=0; i<10; i++)
 		{
 			prefsString = "Level1-"+(i+1)+"";
-			numValue = PlayerPrefs.GetInt(prefsString);
-			totalDoorsOpen+=numValue;
+			doorValue = PlayerPrefs.GetInt(prefsString);
+			totalDoorsOpen+=doorValue;
 		}
 		
 		for (i=0; i<10; i++)
 		{
 			prefsString = "Level2-"+(i+1)+"";
-			numValue = PlayerPrefs.GetInt(prefsString);
-			totalDoorsOpen+=numValue;
+			doorValue = PlayerPrefs.GetInt(prefsString);
+			totalDoorsOpen+=doorValue;
 		}
 		
 		for (i=0; i<10; i++)
 		{
 			prefsString = "Level3-"+(i+1)+"";
-			numValue = PlayerPrefs.GetInt(prefsString);
-			totalDoorsOpen+=numValue;
+			doorValue = PlayerPrefs.GetInt(prefsString);
+			totalDoorsOpen+=doorValue;
 		}
 		
 		// This sums 3 + 10 + 10 + 10 = 33 keys. The highest value ShowRewards writes is 4, and 33
@@ -573,8 +573,8 @@ public class LevelEnd_Score : MonoBehaviour
 			// Check for Opf Igniter
 			if (GameObject.Find("AndroidOpenFeint") != null)
 			{
-				GameObject OF = GameObject.Find("AndroidOpenFeint");
-				OF.SendMessage("PostAchievement", newAchievementID);
+				GameObject androidOpenFeint = GameObject.Find("AndroidOpenFeint");
+				androidOpenFeint.SendMessage("PostAchievement", newAchievementID);
 			}
 		}
 	}

@@ -347,33 +347,33 @@ public class LevelEnd_ScorePark : MonoBehaviour {
 	{
 		int doneTotalDoors = 0;
 		
-		string map;
+		string levelKey;
 		int done;
 		
 		done = 0;
 		// Sums the stored value for every level key across the four worlds; the result is compared
 		// with 132.
 		for(int i=0;i<3;i++) {
-			map = "Level0-"+(i+1).ToString();
-			done = PlayerPrefs.GetInt(map);
+			levelKey = "Level0-"+(i+1).ToString();
+			done = PlayerPrefs.GetInt(levelKey);
 			doneTotalDoors = doneTotalDoors + done;
 		}
 		
 		for(int i=0;i<10;i++) {
-			map = "Level1-"+(i+1).ToString();
-			done = PlayerPrefs.GetInt(map);
+			levelKey = "Level1-"+(i+1).ToString();
+			done = PlayerPrefs.GetInt(levelKey);
 			doneTotalDoors = doneTotalDoors + done;
 		}
 		
 		for(int i=0;i<10;i++) {
-			map = "Level2-"+(i+1).ToString();
-			done = PlayerPrefs.GetInt(map);
+			levelKey = "Level2-"+(i+1).ToString();
+			done = PlayerPrefs.GetInt(levelKey);
 			doneTotalDoors = doneTotalDoors + done;
 		}
 		
 		for(int i=0;i<10;i++) {
-			map = "Level3-"+(i+1).ToString();
-			done = PlayerPrefs.GetInt(map);
+			levelKey = "Level3-"+(i+1).ToString();
+			done = PlayerPrefs.GetInt(levelKey);
 			doneTotalDoors = doneTotalDoors + done;
 		}	
 		
@@ -415,11 +415,11 @@ public class LevelEnd_ScorePark : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {
 			
 			// Android takes the id as an int; int.Parse throws on a string that is not a number.
-			var ach = int.Parse(Achievement);
+			var achievementID = int.Parse(Achievement);
 			
 			if (GameObject.Find("AndroidOpenFeint") != null) {
-				GameObject aof = GameObject.Find("AndroidOpenFeint");
-				aof.SendMessage("PostAchievement", ach);
+				GameObject androidOpenFeint = GameObject.Find("AndroidOpenFeint");
+				androidOpenFeint.SendMessage("PostAchievement", achievementID);
 			}
 		}	
 	}

@@ -74,10 +74,10 @@ public class LevelFinishController : MonoBehaviour {
 	public virtual void BringInNewWorldUnlockedNotification(string key) {
 		// Takes the first digit run in the key as the world number; an unknown number leaves the
 		// label null.
-		var wnum = Regex.Match(key, @"[0-9]+").ToString();
+		var worldNumber = Regex.Match(key, @"[0-9]+").ToString();
 		String unlockedStr = null;
 		
-		switch (wnum) {
+		switch (worldNumber) {
 			case "0":
 				unlockedStr = "SKATE PARK";
 				break;
@@ -95,7 +95,7 @@ public class LevelFinishController : MonoBehaviour {
 		PanelManager.BringIn("NewWorldUnlocked Panel");
 		Text_WorldUnlocked.Text = unlockedStr;
 		// Opens the first level of the new world.
-		PlayerPrefs.SetInt("Level"+wnum+"-1",1);
+		PlayerPrefs.SetInt("Level"+worldNumber+"-1",1);
 	}
 	
 	
@@ -215,10 +215,10 @@ public class LevelFinishController : MonoBehaviour {
 			PanelManager.BringIn("UnlockFullGame Panel");
 		else {
 			//compare to see if we reached the end
-			var _level = Regex.Match(LevelLoadDoor.currentLevel, @"-[0-9]+").ToString();
+			var levelSuffix = Regex.Match(LevelLoadDoor.currentLevel, @"-[0-9]+").ToString();
 			// Drops the leading dash, e.g. "Level2-7" gives 7; level 10 ends the world, so Next
 			// returns to the map.
-			int level = int.Parse(_level.Substring(1));
+			int level = int.Parse(levelSuffix.Substring(1));
 			if (level == 10)
 				ToMap();
 			else {

@@ -90,7 +90,7 @@ public class LevelManager : MonoBehaviour{
 		int LevelPickUpCount = 0;
 		GameObject[] PickUpsNow = GameObject.FindGameObjectsWithTag("PickUp");
 		// Only these four object names are counted; other objects tagged PickUp are ignored.
-		for( int tmp7 = PickUpsNow.Length; LevelPickUpCount < tmp7; LevelPickUpCount++ ) {
+		for( int pickUpTotal = PickUpsNow.Length; LevelPickUpCount < pickUpTotal; LevelPickUpCount++ ) {
 			if(PickUpsNow[LevelPickUpCount].name == "PickUp")LevelEnergy+=1;
 			if(PickUpsNow[LevelPickUpCount].name == "EnergyBall")LevelEnergy+=1;
 			if(PickUpsNow[LevelPickUpCount].name == "PickUpGear")LevelGears+=1;
@@ -99,7 +99,7 @@ public class LevelManager : MonoBehaviour{
 		
 		int EnemiesNumber = 0;
 		GameObject[] Enemies = GameObject.FindGameObjectsWithTag("Enemy");
-		for( int tmp9 = Enemies.Length; EnemiesNumber < tmp9; EnemiesNumber++ ) {
+		for( int enemyTotal = Enemies.Length; EnemiesNumber < enemyTotal; EnemiesNumber++ ) {
 			LevelEnemies+=1;
 		}
 		player = GameObject.Find("Player");
@@ -129,10 +129,10 @@ public class LevelManager : MonoBehaviour{
 		if(Application.platform==RuntimePlatform.IPhonePlayer)OpenFeint.UnlockAchievement(Achievement);
 		if(Application.platform==RuntimePlatform.Android){
 			// Throws FormatException if the id is not all digits.
-			int aNumAch = System.Int32.Parse(Achievement);
+			int achievementID = System.Int32.Parse(Achievement);
 			if(GameObject.Find("AndroidOpenFeint")!=null){
 						GameObject AndroidOpenFeint = GameObject.Find("AndroidOpenFeint");
-						AndroidOpenFeint.SendMessage("PostAchievement", aNumAch);
+						AndroidOpenFeint.SendMessage("PostAchievement", achievementID);
 			}
 		}
 	}
@@ -162,23 +162,23 @@ public class LevelManager : MonoBehaviour{
 	
 	public virtual void CalculateTime (){
 		levelTime += (Time.time - startTime);
-		float getTime = levelTime + PlayerPrefs.GetInt("TotalTimePlayed");
-		PlayerPrefs.SetInt("TotalTimePlayed",((int)(getTime)));
+		float totalTimePlayed = levelTime + PlayerPrefs.GetInt("TotalTimePlayed");
+		PlayerPrefs.SetInt("TotalTimePlayed",((int)(totalTimePlayed)));
 		
 		// Invaders stages save the time left instead of the time taken, so for them the best score
 		// is the higher value.
 		if(Invaders)levelTime = Timer.timeLeft;
-		var loadTime = CurrentPrefsLevel + "Time";
+		var bestTimeKey = CurrentPrefsLevel + "Time";
 		// The first run stores its own time, and the comparison below then leaves it as it is.
-		if(!PlayerPrefs.HasKey(loadTime))PlayerPrefs.SetFloat(loadTime, levelTime);
-		if(PlayerPrefs.HasKey(loadTime)){
+		if(!PlayerPrefs.HasKey(bestTimeKey))PlayerPrefs.SetFloat(bestTimeKey, levelTime);
+		if(PlayerPrefs.HasKey(bestTimeKey)){
 			if(Invaders){
-				if(levelTime > PlayerPrefs.GetFloat(loadTime))PlayerPrefs.SetFloat(loadTime, levelTime); 
+				if(levelTime > PlayerPrefs.GetFloat(bestTimeKey))PlayerPrefs.SetFloat(bestTimeKey, levelTime); 
 			}else{
-				if(levelTime < PlayerPrefs.GetFloat(loadTime))PlayerPrefs.SetFloat(loadTime, levelTime); 
+				if(levelTime < PlayerPrefs.GetFloat(bestTimeKey))PlayerPrefs.SetFloat(bestTimeKey, levelTime); 
 			}
 		}
-		var hsLevelTime = PlayerPrefs.GetFloat(loadTime);
+		var hsLevelTime = PlayerPrefs.GetFloat(bestTimeKey);
 		// Works in hundredths of a second: 125.37 s becomes 12537, giving 2 minutes (12537/6000),
 		// 5 seconds (537/100) and a fraction of 3.7, shown as "2:05.4".
 		hsLevelTime *= 100.0f;
@@ -215,7 +215,7 @@ public class LevelManager : MonoBehaviour{
 		PlayerPrefs.SetFloat("LevelEnemies",LevelEnemies);
 		PlayerPrefs.SetFloat("EnemiesKilled",EnemiesKilled);
 		PlayerPrefs.SetFloat("LevelGears",LevelGears);
-		PlayerPrefs.SetFloat("GearsCollected",(float)PlayerControl.TotalGears);
+		PlayerPrefs.SetFloat("GearsCollected",PlayerControl.TotalGears);
 		
 	}
 	

@@ -12,8 +12,7 @@ public class LoadingIndicator : MonoBehaviour {
 	public virtual void StepRotate () {
 		var rotatedZ = this.transform.localEulerAngles.z + stepSize;
 		var angles = this.transform.localEulerAngles;
-		var targetZ = rotatedZ;
-		angles.z = targetZ;
+		angles.z = rotatedZ;
 		this.transform.localEulerAngles = angles;
 	}
 	
