@@ -345,19 +345,19 @@ public class SkateShopController : MonoBehaviour{
 	}
 	
 	public virtual void DebugInput () {
-		int val = default(int);
+		int coins = default(int);
 		if (Input.GetButtonDown("Fire1")){
-			val = PlayerPrefs.GetInt("PlayerCoins");
-			val += 10000;
-			PlayerPrefs.SetInt("PlayerCoins", val);
-			Text_PlayerCoins.Text = val.ToString();
+			coins = PlayerPrefs.GetInt("PlayerCoins");
+			coins += 10000;
+			PlayerPrefs.SetInt("PlayerCoins", coins);
+			Text_PlayerCoins.Text = coins.ToString();
 		}
 		
 		if (Input.GetKeyDown("l")){
-			val = PlayerPrefs.GetInt("PlayerCoins");
-			val -= 500;
-			PlayerPrefs.SetInt("PlayerCoins", val);
-			Text_PlayerCoins.Text = val.ToString();
+			coins = PlayerPrefs.GetInt("PlayerCoins");
+			coins -= 500;
+			PlayerPrefs.SetInt("PlayerCoins", coins);
+			Text_PlayerCoins.Text = coins.ToString();
 		}
 		
 		if(Input.GetKeyDown(KeyCode.Keypad3)) HealthMeterChange(0);
@@ -464,16 +464,15 @@ public class SkateShopController : MonoBehaviour{
 	public virtual void MoveRight (){
 		bool result = default(bool);
 		
-		int idx = CurrentList;
-		if (idx == 0)
+		if (CurrentList == 0)
 			result = SuppliesScrollList.ScrollToNextItem(AutoSnapTime); 
-		else if (idx == 1)
+		else if (CurrentList == 1)
 			result = UpgradesScrollList.ScrollToNextItem(AutoSnapTime); 
-		else if (idx == 2)
+		else if (CurrentList == 2)
 			result = GunScrollList.ScrollToNextItem(AutoSnapTime); 
-		else if (idx == 3)
+		else if (CurrentList == 3)
 			result = SuitScrollList.ScrollToNextItem(AutoSnapTime); 
-		else if (idx == 4)
+		else if (CurrentList == 4)
 			result = CoinScrollList.ScrollToNextItem(AutoSnapTime); 
 			
 		
@@ -489,16 +488,15 @@ public class SkateShopController : MonoBehaviour{
 	public virtual void MoveLeft (){
 		bool result = default(bool);
 		
-		int idx = CurrentList;
-		if (idx == 0)
+		if (CurrentList == 0)
 			result = SuppliesScrollList.ScrollToPreviousItem(AutoSnapTime); 
-		else if (idx == 1)
+		else if (CurrentList == 1)
 			result = UpgradesScrollList.ScrollToPreviousItem(AutoSnapTime); 
-		else if (idx == 2)
+		else if (CurrentList == 2)
 			result = GunScrollList.ScrollToPreviousItem(AutoSnapTime); 
-		else if (idx == 3)
+		else if (CurrentList == 3)
 			result = SuitScrollList.ScrollToPreviousItem(AutoSnapTime); 
-		else if (idx == 4)
+		else if (CurrentList == 4)
 			result = CoinScrollList.ScrollToPreviousItem(AutoSnapTime); 
 		
 		
@@ -574,21 +572,21 @@ public class SkateShopController : MonoBehaviour{
 	}
 	
 	public virtual void MoreMoney() {
-		int val = default(int);
+		int coins = default(int);
 		
-		val = PlayerPrefs.GetInt("PlayerCoins");
-		val += 10000;
-		PlayerPrefs.SetInt("PlayerCoins", val);
-		Text_PlayerCoins.Text = val.ToString();
+		coins = PlayerPrefs.GetInt("PlayerCoins");
+		coins += 10000;
+		PlayerPrefs.SetInt("PlayerCoins", coins);
+		Text_PlayerCoins.Text = coins.ToString();
 	}
 	
 	public virtual void LessMoney() {
-		int val = default(int);
+		int coins = default(int);
 		
-		val = PlayerPrefs.GetInt("PlayerCoins");
-		val -= 500;
-		PlayerPrefs.SetInt("PlayerCoins", val);
-		Text_PlayerCoins.Text = val.ToString();
+		coins = PlayerPrefs.GetInt("PlayerCoins");
+		coins -= 500;
+		PlayerPrefs.SetInt("PlayerCoins", coins);
+		Text_PlayerCoins.Text = coins.ToString();
 	}	
 	
 	
@@ -1168,16 +1166,15 @@ public class SkateShopController : MonoBehaviour{
 		
 		
 		
-		int idx = list;
-		if (idx == 0)
+		if (list == 0)
 			SuppliesScrollList.ScrollToLastSnappedItem(AutoSnapTime); 
-		else if (idx == 1)
+		else if (list == 1)
 			UpgradesScrollList.ScrollToLastSnappedItem(AutoSnapTime); 
-		else if (idx == 2)
+		else if (list == 2)
 			GunScrollList.ScrollToLastSnappedItem(AutoSnapTime);
-		else if (idx == 3)
+		else if (list == 3)
 			SuitScrollList.ScrollToLastSnappedItem(AutoSnapTime); 
-		else if (idx == 4)
+		else if (list == 4)
 			CoinScrollList.ScrollToLastSnappedItem(AutoSnapTime); 
 		
 	}
@@ -1375,7 +1372,7 @@ public class SkateShopController : MonoBehaviour{
 			Text_Description.Text = description;
 		}
 		
-		int val;
+		int priceValue;
 		if(CoinScrollList.gameObject.activeSelf){
 			buyCoinAmount = UnityBuiltins.parseInt(price);
 			Text_Price.Text = price;
@@ -1388,9 +1385,9 @@ public class SkateShopController : MonoBehaviour{
 			}
 		}
 		else {
-			if (int.TryParse(price, out val) ) {
+			if (int.TryParse(price, out priceValue) ) {
 				Text_Price.Text = price;		
-				if(val > PlayerPrefs.GetInt("PlayerCoins")){
+				if(priceValue > PlayerPrefs.GetInt("PlayerCoins")){
 					Text_Price.Color = Color_InsufficientFunds;
 
 					DisableActionButton();
@@ -1559,25 +1556,23 @@ public class SkateShopController : MonoBehaviour{
 	}
 	
 	public virtual void ActivateSelectedScrollList () {
-		int idx = activeButtonIdx;
-		if(idx == 0) ToSuppliesList();
-		else if(idx == 1) ToUpgradesList();
-		else if(idx == 2) ToGunList();
-		else if(idx == 3) ToSuitList();
-		else if(idx == 4) ToCoinList();
+		if(activeButtonIdx == 0) ToSuppliesList();
+		else if(activeButtonIdx == 1) ToUpgradesList();
+		else if(activeButtonIdx == 2) ToGunList();
+		else if(activeButtonIdx == 3) ToSuitList();
+		else if(activeButtonIdx == 4) ToCoinList();
 		else return;
 		
 		DismissAllCategoryIcons();
 	}
 	
 	public virtual void ActivateSelectedCategory () {
-		int idx = activeButtonIdx;
 	
-		if(idx == 0) ToSuppliesCategory();
-		else if(idx == 1) ToUpgradesCategory();
-		else if(idx == 2) ToGunCategory();
-		else if(idx == 3) ToSuitCategory();
-		else if(idx == 4) ToCoinCategory();
+		if(activeButtonIdx == 0) ToSuppliesCategory();
+		else if(activeButtonIdx == 1) ToUpgradesCategory();
+		else if(activeButtonIdx == 2) ToGunCategory();
+		else if(activeButtonIdx == 3) ToSuitCategory();
+		else if(activeButtonIdx == 4) ToCoinCategory();
 		else return;
 		
 		DismissAllScrollLists();
@@ -1613,31 +1608,30 @@ public class SkateShopController : MonoBehaviour{
 	
 	public virtual void SetScrollLists(int idx, bool useIconInstead) {
 		
-		bool state = false;
-		bool state2 = false;
-		bool state3 = false;
-		bool state4 = false;
-		bool state5 = false;
+		bool suppliesActive = false;
+		bool upgradesActive = false;
+		bool gunsActive = false;
+		bool suitsActive = false;
+		bool coinsActive = false;
 		
-		int i = idx;
-		if(i == 0){
-			state = true;
+		if(idx == 0){
+			suppliesActive = true;
 			activeButton = Button_Supplies;
 		}
-		else if(i == 1) {
-			state2 = true;
+		else if(idx == 1) {
+			upgradesActive = true;
 			activeButton = Button_Upgrades;
 		}
-		else if(i == 2){
-			state3 = true;
+		else if(idx == 2){
+			gunsActive = true;
 			activeButton = Button_Guns;
 		}
-		else if(i == 3){
-			state4 = true;
+		else if(idx == 3){
+			suitsActive = true;
 			activeButton = Button_Suits;
 		}
-		else if(i == 4){
-			state5 = true;
+		else if(idx == 4){
+			coinsActive = true;
 			activeButton = Button_Coins;
 		}
 		
@@ -1645,39 +1639,39 @@ public class SkateShopController : MonoBehaviour{
 		
 		if(useIconInstead && initComplete) Roboto_Cinematic.SetActive(true);
 		
-		if(useIconInstead) Icon_Supplies.SetActive(state);
-		else SuppliesScrollList.gameObject.SetActive(state);
-		Button_Supplies.Color = !state ? InactiveColor : ActiveColor;
-		Button_Supplies.transform.localScale = !state ? Vector3.one : ActiveScale;
-		Button_Supplies.controlIsEnabled = ! state;
+		if(useIconInstead) Icon_Supplies.SetActive(suppliesActive);
+		else SuppliesScrollList.gameObject.SetActive(suppliesActive);
+		Button_Supplies.Color = !suppliesActive ? InactiveColor : ActiveColor;
+		Button_Supplies.transform.localScale = !suppliesActive ? Vector3.one : ActiveScale;
+		Button_Supplies.controlIsEnabled = ! suppliesActive;
 		
-		if(useIconInstead) Icon_Upgrades.SetActive(state2);
-		else UpgradesScrollList.gameObject.SetActive(state2);
-		Button_Upgrades.Color = !state2 ? InactiveColor : ActiveColor;
-		Button_Upgrades.transform.localScale = !state2 ? Vector3.one : ActiveScale;
-		Button_Upgrades.controlIsEnabled = ! state2;
-		
-		
-		if(useIconInstead) Icon_Guns.SetActive(state3);
-		else GunScrollList.gameObject.SetActive(state3);
-		Button_Guns.Color = !state3 ? InactiveColor : ActiveColor;
-		Button_Guns.transform.localScale = !state3 ? Vector3.one : ActiveScale;
-		Button_Guns.controlIsEnabled = ! state3;
+		if(useIconInstead) Icon_Upgrades.SetActive(upgradesActive);
+		else UpgradesScrollList.gameObject.SetActive(upgradesActive);
+		Button_Upgrades.Color = !upgradesActive ? InactiveColor : ActiveColor;
+		Button_Upgrades.transform.localScale = !upgradesActive ? Vector3.one : ActiveScale;
+		Button_Upgrades.controlIsEnabled = ! upgradesActive;
 		
 		
+		if(useIconInstead) Icon_Guns.SetActive(gunsActive);
+		else GunScrollList.gameObject.SetActive(gunsActive);
+		Button_Guns.Color = !gunsActive ? InactiveColor : ActiveColor;
+		Button_Guns.transform.localScale = !gunsActive ? Vector3.one : ActiveScale;
+		Button_Guns.controlIsEnabled = ! gunsActive;
 		
-		if(useIconInstead) Icon_Suits.SetActive(state4);
-		else SuitScrollList.gameObject.SetActive(state4);
-		Button_Suits.Color = !state4 ? InactiveColor : ActiveColor;
-		Button_Suits.transform.localScale = !state4 ? Vector3.one : ActiveScale;
-		Button_Suits.controlIsEnabled = ! state4;
 		
 		
-		if(useIconInstead) Icon_Coins.SetActive(state5);
-		else CoinScrollList.gameObject.SetActive(state5);
-		Button_Coins.Color = !state5 ? InactiveColor : ActiveColor;
-		Button_Coins.transform.localScale = !state5 ? Vector3.one : ActiveScale;
-		Button_Coins.controlIsEnabled = ! state5;
+		if(useIconInstead) Icon_Suits.SetActive(suitsActive);
+		else SuitScrollList.gameObject.SetActive(suitsActive);
+		Button_Suits.Color = !suitsActive ? InactiveColor : ActiveColor;
+		Button_Suits.transform.localScale = !suitsActive ? Vector3.one : ActiveScale;
+		Button_Suits.controlIsEnabled = ! suitsActive;
+		
+		
+		if(useIconInstead) Icon_Coins.SetActive(coinsActive);
+		else CoinScrollList.gameObject.SetActive(coinsActive);
+		Button_Coins.Color = !coinsActive ? InactiveColor : ActiveColor;
+		Button_Coins.transform.localScale = !coinsActive ? Vector3.one : ActiveScale;
+		Button_Coins.controlIsEnabled = ! coinsActive;
 	}
 	
 	
@@ -1771,9 +1765,9 @@ public class SkateShopController : MonoBehaviour{
 	}
 	
 	public virtual void GetHealthBar() {
-		int m = PlayerPrefs.GetInt("MaxPlayerHealth");
+		int maxHealth = PlayerPrefs.GetInt("MaxPlayerHealth");
 
-		if(m == 3){
+		if(maxHealth == 3){
 			HealthBars[0].renderer.enabled = true;
 			HealthBars[1].renderer.enabled = false;
 			HealthBars[2].renderer.enabled = false;
@@ -1789,7 +1783,7 @@ public class SkateShopController : MonoBehaviour{
 			HealthMeter = HealthBarsSliders[0];
 		}
 
-		else if (m == 4){
+		else if (maxHealth == 4){
 			HealthBars[0].renderer.enabled = false;
 			HealthBars[1].renderer.enabled = true;
 			HealthBars[2].renderer.enabled = false;
@@ -1805,7 +1799,7 @@ public class SkateShopController : MonoBehaviour{
 			HealthMeter = HealthBarsSliders[1];
 		}
 		
-		else if (m == 5){
+		else if (maxHealth == 5){
 			HealthBars[0].renderer.enabled = false;
 			HealthBars[1].renderer.enabled = false;
 			HealthBars[2].renderer.enabled = true;
@@ -1821,7 +1815,7 @@ public class SkateShopController : MonoBehaviour{
 			HealthMeter = HealthBarsSliders[2];			
 		}
 		
-		else if (m == 6){
+		else if (maxHealth == 6){
 			HealthBars[0].renderer.enabled = false;
 			HealthBars[1].renderer.enabled = false;
 			HealthBars[2].renderer.enabled = false;
@@ -1837,7 +1831,7 @@ public class SkateShopController : MonoBehaviour{
 			HealthMeter = HealthBarsSliders[3];
 		}
 		
-		else if (m == 7){
+		else if (maxHealth == 7){
 			HealthBars[0].renderer.enabled = false;
 			HealthBars[1].renderer.enabled = false;
 			HealthBars[2].renderer.enabled = false;
@@ -1855,12 +1849,11 @@ public class SkateShopController : MonoBehaviour{
 	}
 	
 	public virtual void HealthMeterChange(int bar) {
-		int b  = bar;
-		if(b == 0) PlayerPrefs.SetInt("MaxPlayerHealth", 3);
-		else if (b == 1) PlayerPrefs.SetInt("MaxPlayerHealth", 4);
-		else if (b == 2) PlayerPrefs.SetInt("MaxPlayerHealth", 5);
-		else if (b == 3) PlayerPrefs.SetInt("MaxPlayerHealth", 6);
-		else if (b == 4) PlayerPrefs.SetInt("MaxPlayerHealth", 7);
+		if(bar == 0) PlayerPrefs.SetInt("MaxPlayerHealth", 3);
+		else if (bar == 1) PlayerPrefs.SetInt("MaxPlayerHealth", 4);
+		else if (bar == 2) PlayerPrefs.SetInt("MaxPlayerHealth", 5);
+		else if (bar == 3) PlayerPrefs.SetInt("MaxPlayerHealth", 6);
+		else if (bar == 4) PlayerPrefs.SetInt("MaxPlayerHealth", 7);
 		GetHealthBar();
 	}
 	
