@@ -231,25 +231,25 @@ public class TitleScreenController : MonoBehaviour {
     
     public virtual void Play() {		
 		
-		string gunUnlockName = null;
-		int worldUnlock = Globals.WorldMap;
-		switch (worldUnlock) {								
+		string levelName = null;
+		int world = Globals.WorldMap;
+		switch (world) {								
 			case 0:LevelLoadDoor.LevelToLoadName = "SKATE PARK";break;
 			case 1:LevelLoadDoor.LevelToLoadName = "MARS CITY";break;
 			case 2:LevelLoadDoor.LevelToLoadName = "SPACE PORT";break;
 			case 3:LevelLoadDoor.LevelToLoadName = "SHIP WRECKAGE";break;
 		}
 		
-		gunUnlockName = "LevelSelect_W" + worldUnlock;	
+		levelName = "LevelSelect_W" + world;	
 								
 		if (PlayerPrefs.GetInt("FirstPlay") == 1) {
 			PlayerPrefs.SetInt("FirstPlay", 0);
 			LevelLoadDoor.LevelToLoadName = "LEVEL 1-1";					
-			gunUnlockName = "Level1-1";
+			levelName = "Level1-1";
 			PlayerPrefs.SetInt("LeaderBoardID", 764396);
 		}		
 		
-		LevelLoadDoor.currentLevel = gunUnlockName;
+		LevelLoadDoor.currentLevel = levelName;
 		Globals.SetString("QueuedScene", LevelLoadDoor.currentLevel);
 		Globals.SetString("QueuedSceneName", LevelLoadDoor.currentLevel);
 		FadeOut();
@@ -583,8 +583,8 @@ public class TitleScreenController : MonoBehaviour {
 	}
     
     public virtual void SetCurrentGun() {
-		int currentG = PlayerPrefs.GetInt("CurrentGun");
-		switch (currentG) {
+		int currentGun = PlayerPrefs.GetInt("CurrentGun");
+		switch (currentGun) {
 			case 0: GunCursor.position = Button_BounceGun.transform.position; break;
 			case 1: GunCursor.position = Button_Laser.transform.position; break;
 			case 2: GunCursor.position = Button_Shotgun.transform.position; break;
@@ -594,8 +594,8 @@ public class TitleScreenController : MonoBehaviour {
 	}
     
     public virtual UIButton GetCurrentGunButton() {
-		int currentG = PlayerPrefs.GetInt("CurrentGun");
-		switch (currentG) {
+		int currentGun = PlayerPrefs.GetInt("CurrentGun");
+		switch (currentGun) {
 			case 0: return Button_BounceGun;
 			case 1: return Button_Laser;
 			case 2: return Button_Shotgun;
@@ -703,45 +703,45 @@ public class TitleScreenController : MonoBehaviour {
 	}
     
     public virtual void UpdateSliders() {	
-		float curAmmo, curRange, ammoN, rangeN;
+		float maxAmmo, curRange, ammoN, rangeN;
 		int gun = PlayerPrefs.GetInt("CurrentGun");
 		
 		if (gun == 0){
-			curAmmo = PlayerPrefs.GetInt("GunMaxAmmo");
+			maxAmmo = PlayerPrefs.GetInt("GunMaxAmmo");
 			curRange = PlayerPrefs.GetInt("GunRange");
-			ammoN = (curAmmo / 200);
+			ammoN = (maxAmmo / 200);
 			rangeN = (curRange / 10);
 			AmmoCountSlider.Value = ammoN;
 			RangeSlider.Value = rangeN;
 			Text_CurrentAmmo.Text = PlayerPrefs.GetInt("GunAmmo").ToString() + "/" + PlayerPrefs.GetInt("GunMaxAmmo").ToString();
 		} else if (gun == 1){
-			curAmmo = PlayerPrefs.GetInt("LaserMaxAmmo");
+			maxAmmo = PlayerPrefs.GetInt("LaserMaxAmmo");
 			curRange = PlayerPrefs.GetInt("LaserRange");
-			ammoN = (curAmmo / 200);
+			ammoN = (maxAmmo / 200);
 			rangeN = (curRange / 10);
 			AmmoCountSlider.Value = ammoN;
 			RangeSlider.Value = rangeN;
 			Text_CurrentAmmo.Text = PlayerPrefs.GetInt("LaserAmmo").ToString() + "/" + PlayerPrefs.GetInt("LaserMaxAmmo").ToString();
 		} else if (gun == 2){
-			curAmmo = PlayerPrefs.GetInt("ShotgunMaxAmmo");
+			maxAmmo = PlayerPrefs.GetInt("ShotgunMaxAmmo");
 			curRange = PlayerPrefs.GetInt("ShotgunRange");
-			ammoN = (curAmmo / 200);
+			ammoN = (maxAmmo / 200);
 			rangeN = (curRange / 10);
 			AmmoCountSlider.Value = ammoN;
 			RangeSlider.Value = rangeN;
 			Text_CurrentAmmo.Text = PlayerPrefs.GetInt("ShotgunAmmo").ToString() + "/" + PlayerPrefs.GetInt("ShotgunMaxAmmo").ToString();
 		} else if (gun == 3){
-			curAmmo = PlayerPrefs.GetInt("DoubleLaserMaxAmmo");
+			maxAmmo = PlayerPrefs.GetInt("DoubleLaserMaxAmmo");
 			curRange = PlayerPrefs.GetInt("DoubleLaserRange");
-			ammoN = (curAmmo / 200);
+			ammoN = (maxAmmo / 200);
 			rangeN = (curRange / 10);
 			AmmoCountSlider.Value = ammoN;
 			RangeSlider.Value = rangeN;
 			Text_CurrentAmmo.Text = PlayerPrefs.GetInt("DoubleLaserAmmo").ToString() + "/" + PlayerPrefs.GetInt("DoubleLaserMaxAmmo").ToString();
 		} else if (gun == 4){
-			curAmmo = PlayerPrefs.GetInt("BazookaMaxAmmo");
+			maxAmmo = PlayerPrefs.GetInt("BazookaMaxAmmo");
 			curRange = PlayerPrefs.GetInt("BazookaRange");
-			ammoN = (curAmmo / 200);
+			ammoN = (maxAmmo / 200);
 			rangeN = (curRange / 10);
 			AmmoCountSlider.Value = ammoN;
 			RangeSlider.Value = rangeN;
