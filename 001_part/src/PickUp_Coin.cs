@@ -37,17 +37,15 @@ public class PickUp_Coin : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector;
-		vector= LevelManager.player.transform.position;
-		if (Vector3.Distance(vector, transform.position) > PlayerControl.FieldRadius)
+		Vector3 playerPosition = LevelManager.player.transform.position;
+		if (Vector3.Distance(playerPosition, transform.position) > PlayerControl.FieldRadius)
 		{
 			return;
 		}
-		Vector3 vector2;
 		// Pull is the offset scaled by 1 - distance/FieldRadius: with radius 10, a coin 4 away
 		// gets 0.6 of its offset, one at the edge gets none.
-		vector2= (LevelManager.player.transform.position - transform.position) * Mathf.Clamp(1.0f - (LevelManager.player.transform.position - transform.position).magnitude / PlayerControl.FieldRadius, 0f, 1.0f);
-		PickUpRigidBody.AddForce(vector2 * 10.0f);
+		Vector3 pull = (LevelManager.player.transform.position - transform.position) * Mathf.Clamp(1.0f - (LevelManager.player.transform.position - transform.position).magnitude / PlayerControl.FieldRadius, 0f, 1.0f);
+		PickUpRigidBody.AddForce(pull * 10.0f);
 	}
 
 	public virtual void OnTriggerEnter()

@@ -20,11 +20,10 @@ public class PlatformPoints : MonoBehaviour
 	{
 		if (isActive && collision.gameObject.tag == "Player")
 		{
-			float num;
-			num= Vector3.Distance(new Vector3(collision.gameObject.transform.position.x, 0f, 0f), new Vector3(transform.position.x, 0f, 0f));
+			float distance = Vector3.Distance(new Vector3(collision.gameObject.transform.position.x, 0f, 0f), new Vector3(transform.position.x, 0f, 0f));
 			// Factor is (100 - 100·d/extent)/10: dead centre ×10, half extent ×5, edge ×0, beyond
 			// edge negative. Only the first hit scores.
-			points= (int)((float)points * ((num / renderer.bounds.extents.x * 100f - 100f) * -1f / 10.0f));
+			points= (int)(points * ((distance / renderer.bounds.extents.x * 100f - 100f) * -1f / 10.0f));
 			if (isActive)
 			{
 				isActive= false;

@@ -44,24 +44,17 @@ public class PlayerCinematic : MonoBehaviour
 		RobotoSuit = PlayerPrefs.GetInt("CurrentSuit");
 		// CurrentSuit must be a valid FaceSets index or this throws.
 		FaceTextures= FaceSets[RobotoSuit].FaceTextures;
-		Texture2D[] array;
-		array = FaceTextures;
-		int num;
-		num= 0;
-		Texture2D[] array2;
-		array2= array;
-		int num2;
-		num2= array2.Length;
-		while (num < num2)
+		int i = 0;
+		int count = FaceTextures.Length;
+		while (i < count)
 		{
-			Texture2D texture2D;
-			texture2D= array2[num];
-			if (((UnityEngine.Object)texture2D).name.Contains(expression))
+			Texture2D faceTexture = FaceTextures[i];
+			if (faceTexture.name.Contains(expression))
 			{
-				RobotoFaceMaterial.mainTexture= texture2D;
+				RobotoFaceMaterial.mainTexture= faceTexture;
 				return;
 			}
-			num++;
+			i++;
 		}
 	}
 
@@ -82,12 +75,10 @@ public class PlayerCinematic : MonoBehaviour
 		}
 		else
 		{
-			int num;
-			num = UnityEngine.Random.Range(0, FacialExpressionsAllowed.Length);
-			int num2;
+			int pick = UnityEngine.Random.Range(0, FacialExpressionsAllowed.Length);
 			// Clamped so an allowed index past the set's end picks its last texture.
-			num2 = Mathf.Clamp(FacialExpressionsAllowed[num], 0, FaceTextures.Length - 1);
-			RobotoFaceMaterial.mainTexture = FaceTextures[num2];
+			int faceIndex = Mathf.Clamp(FacialExpressionsAllowed[pick], 0, FaceTextures.Length - 1);
+			RobotoFaceMaterial.mainTexture = FaceTextures[faceIndex];
 		}
 	}
 
@@ -103,41 +94,40 @@ public class PlayerCinematic : MonoBehaviour
 		Boards[1].renderer.enabled= false;
 		Boards[2].renderer.enabled= false;
 		Boards[3].renderer.enabled= false;
-		int num;
-		num= RobotoBoard;
-		if (num == 0)
+		int board = RobotoBoard;
+		if (board == 0)
 		{
 			Boards[0].renderer.enabled= true;
 		}
-		else if (num == 1)
+		else if (board == 1)
 		{
 			Boards[0].renderer.enabled= true;
 		}
-		else if (num == 2)
+		else if (board == 2)
 		{
 			Boards[0].renderer.enabled= true;
 		}
-		else if (num == 3)
+		else if (board == 3)
 		{
 			Boards[0].renderer.enabled= true;
 		}
-		else if (num == 4)
+		else if (board == 4)
 		{
 			// Boards 4, 5 and 7 use their own mesh and share body texture slot 9, so BodyTextures
 			// needs at least 10 entries.
 			Boards[1].renderer.enabled= true;
 			RobotoBoard= 9;
 		}
-		else if (num == 5)
+		else if (board == 5)
 		{
 			Boards[3].renderer.enabled= true;
 			RobotoBoard= 9;
 		}
-		else if (num == 6)
+		else if (board == 6)
 		{
 			Boards[0].renderer.enabled= true;
 		}
-		else if (num == 7)
+		else if (board == 7)
 		{
 			Boards[2].renderer.enabled= true;
 			RobotoBoard= 9;

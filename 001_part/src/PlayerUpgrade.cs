@@ -76,8 +76,8 @@ public class PlayerUpgrade : MonoBehaviour
                 {
                     // The item flag is saved before the coins are taken, both through PlayerPrefs.
                     PlayerPrefs.SetInt(PlayerUpgrade.PrefName, 1);
-                    int num = PlayerPrefs.GetInt("PlayerCoins") - PlayerUpgrade.ObjectCost;
-                    PlayerPrefs.SetInt("PlayerCoins", num);
+                    int remainingCoins = PlayerPrefs.GetInt("PlayerCoins") - PlayerUpgrade.ObjectCost;
+                    PlayerPrefs.SetInt("PlayerCoins", remainingCoins);
                     this.PlayerCoinText.Text = String.Empty + PlayerPrefs.GetInt("PlayerCoins");
                     PlayerUpgrade.SelectObject.SendMessage("Purchase");
                     this.audio.PlayOneShot(this.PurchaseSound);

@@ -34,15 +34,15 @@ public class PositionGUI : MonoBehaviour
         if (this.UsePlayerPrefs)
         {
             this.GUIObject = (UnityEngine.GUITexture) this.GetComponent(typeof(GUITexture));
-            UnityEngine.Color color1 = this.GUIObject.color;
+            UnityEngine.Color color = this.GUIObject.color;
             // The saved ButtonVisible value is doubled for alpha; 0.25 gives 0.5.
-            color1.a = PlayerPrefs.GetFloat("ButtonVisible") * 2f;
-            this.GUIObject.color = color1;
+            color.a = PlayerPrefs.GetFloat("ButtonVisible") * 2f;
+            this.GUIObject.color = color;
         }
-        int num1 = PlayerPrefs.GetInt("JoystickControls");
+        int joystickControls = PlayerPrefs.GetInt("JoystickControls");
         // The thumbstick background is turned off when JoystickControls is 0, which includes the
         // default when the key is unset.
-        if (this.gameObject.name == "ThumbStickBG" && num1 == 0)
+        if (this.gameObject.name == "ThumbStickBG" && joystickControls == 0)
             this.gameObject.active = false;
         // Overwrites the percentage fields with pixel values, so running this a second time would
         // scale them again.

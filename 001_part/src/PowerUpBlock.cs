@@ -20,7 +20,7 @@ public class PowerUpBlock : MonoBehaviour
     private UnityEngine.Renderer VisualObjectRenderer;
     private UnityEngine.Transform VisualObject;
     private UnityEngine.Vector3 StartPosition;
-    private float r;
+    private float spin;
 
     public PowerUpBlock()
     {
@@ -77,23 +77,23 @@ public class PowerUpBlock : MonoBehaviour
             // One roll against summed chances; with the defaults 0.2, 0.2 and 0.1, below 0.2 gives
             // energy, below 0.4 a battery, below 0.5 a magnet or coin, and the rest coins.
             case PowerUpType.Random:
-                var num = Random.value;
-                var num2 = Globals.GetDropChance("ChanceForAmmoDrop", 0.2f);
-                var num3 = num2 + Globals.GetDropChance("ChanceForHealthDrop", 0.2f);
-                var num4 = num3 + Globals.GetDropChance("ChanceForMagnetDrop", 0.1f);
-                if (num < num2)
+                var roll = Random.value;
+                var ammoThreshold = Globals.GetDropChance("ChanceForAmmoDrop", 0.2f);
+                var healthThreshold = ammoThreshold + Globals.GetDropChance("ChanceForHealthDrop", 0.2f);
+                var magnetThreshold = healthThreshold + Globals.GetDropChance("ChanceForMagnetDrop", 0.1f);
+                if (roll < ammoThreshold)
                 {
                     type = PowerUpType.Energy;
                     PickUpResource =
                         (UnityEngine.Transform) Resources.Load("Objects/EnergyCube", typeof(UnityEngine.Transform));
                 }
-                else if (num < num3)
+                else if (roll < healthThreshold)
                 {
                     type = PowerUpType.EnergyBatt;
                     PickUpResource =
                         (UnityEngine.Transform) Resources.Load("Objects/EnergyBatt", typeof(UnityEngine.Transform));
                 }
-                else if (num < num4)
+                else if (roll < magnetThreshold)
                 {
                     if (PlayerControl.HasMagnet)
                     {
@@ -151,9 +151,9 @@ public class PowerUpBlock : MonoBehaviour
                     // With projectileSpeed 20 the launch velocity is (-0.5, 1, 0) * 50, which is
                     // (-25, 50, 0) before the gravity sign.
                     this.PickUp.rigidbody.velocity = new Vector3(-0.5f, 1f * PlayerControl.GravityDirection, 0.0f) *
-                                                     (float) (this.projectileSpeed + 30);
+                                                     (this.projectileSpeed + 30);
                     this.PickUp.rigidbody.angularVelocity = new Vector3(0.5f, 0.5f * PlayerControl.GravityDirection, 0.5f) *
-                                                            (float) this.projectileSpeed;
+                                                            this.projectileSpeed;
                     yield return new WaitForSeconds(0.2f);
                     Physics.IgnoreCollision(this.gameObject.collider, this.PickUp.collider, false);
                     break;
@@ -168,9 +168,9 @@ public class PowerUpBlock : MonoBehaviour
                     this.PickUp.audio.Play();
                     Physics.IgnoreCollision(this.gameObject.collider, this.PickUp.collider);
                     this.PickUp.rigidbody.velocity = new Vector3(-0.5f, 1f * PlayerControl.GravityDirection, 0.0f) *
-                                                     (float) (this.projectileSpeed + 30);
+                                                     (this.projectileSpeed + 30);
                     this.PickUp.rigidbody.angularVelocity = new Vector3(0.5f, 0.5f * PlayerControl.GravityDirection, 0.5f) *
-                                                            (float) this.projectileSpeed;
+                                                            this.projectileSpeed;
                     yield return new WaitForSeconds(0.2f);
                     Physics.IgnoreCollision(this.gameObject.collider, this.PickUp.collider, false);
                     break;
@@ -180,7 +180,7 @@ public class PowerUpBlock : MonoBehaviour
                         this.transform.position.z);
                     // Ten coins fan out: the sideways factor falls by 0.2 for the first six,
                     // reaching -1.2, then rises back to -0.4.
-                    float num7 = 0;
+                    float sideways = 0;
                     int i = 0;
                     while (i < 10)
                     {
@@ -190,14 +190,14 @@ public class PowerUpBlock : MonoBehaviour
                                 this.StartPosition, Quaternion.identity);
                         this.PickUp.audio.Play();
                         Physics.IgnoreCollision(this.gameObject.collider, this.PickUp.collider);
-                        this.r = Random.Range(-1f, 1f);
+                        this.spin = Random.Range(-1f, 1f);
                         if (i < 6)
-                            num7 -= 0.2f;
+                            sideways -= 0.2f;
                         else
-                            num7 += 0.2f;
+                            sideways += 0.2f;
                         this.PickUp.rigidbody.velocity =
-                            new Vector3(num7, 2f * PlayerControl.GravityDirection, 0.0f) * (float) this.projectileSpeed;
-                        this.PickUp.rigidbody.angularVelocity = new Vector3(this.r, this.r, this.r) * (this.projectileSpeed * 2f);
+                            new Vector3(sideways, 2f * PlayerControl.GravityDirection, 0.0f) * this.projectileSpeed;
+                        this.PickUp.rigidbody.angularVelocity = new Vector3(this.spin, this.spin, this.spin) * (this.projectileSpeed * 2f);
                         // Coins leave 0.1 s apart, so all ten take about a second.
                         yield return new WaitForSeconds(0.1f);
                         Physics.IgnoreCollision(this.gameObject.collider, this.PickUp.collider, false);
@@ -218,8 +218,8 @@ public class PowerUpBlock : MonoBehaviour
                     // The mega coin spawns at double scale and 12 units up instead of 7.
                     this.PickUp.localScale = this.PickUp.localScale * 2f;
                     this.PickUp.rigidbody.velocity = new Vector3(-0.5f, 1.5f * PlayerControl.GravityDirection, 0.0f) *
-                                                     (float) this.projectileSpeed;
-                    this.PickUp.rigidbody.angularVelocity = new Vector3(0.0f, 1f, 0.0f) * (float) this.projectileSpeed;
+                                                     this.projectileSpeed;
+                    this.PickUp.rigidbody.angularVelocity = new Vector3(0.0f, 1f, 0.0f) * this.projectileSpeed;
                     yield return new WaitForSeconds(0.1f);
                     Physics.IgnoreCollision(this.gameObject.collider, this.PickUp.collider, false);
                     break;
@@ -234,9 +234,9 @@ public class PowerUpBlock : MonoBehaviour
                     this.PickUp.audio.Play();
                     Physics.IgnoreCollision(this.gameObject.collider, this.PickUp.collider);
                     this.PickUp.rigidbody.velocity = new Vector3(-0.5f, 1f * PlayerControl.GravityDirection, 0.0f) *
-                                                     (float) (this.projectileSpeed + 30);
+                                                     (this.projectileSpeed + 30);
                     this.PickUp.rigidbody.angularVelocity = new Vector3(0.5f, 0.5f * PlayerControl.GravityDirection, 0.5f) *
-                                                            (float) this.projectileSpeed;
+                                                            this.projectileSpeed;
                     yield return new WaitForSeconds(0.2f);
                     Physics.IgnoreCollision(this.gameObject.collider, this.PickUp.collider, false);
                     break;

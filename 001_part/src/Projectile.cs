@@ -86,26 +86,26 @@ public class Projectile : MonoBehaviour
 
     public virtual void DamagePlayer(Vector3 DamagePosition, float DamageAmount)
     {
-        var num = -1;
+        var direction = -1;
         // The player is pushed away from the damage point: +1 when left of it, -1 otherwise.
         if (LevelManager.playerTransform.position.x < DamagePosition.x)
-            num = 1;
-        PlayerControl.HitDirection = (int) Mathf.Sign(num);
+            direction = 1;
+        PlayerControl.HitDirection = (int) Mathf.Sign(direction);
         LevelManager.player.SendMessage("TakeDamage", (-DamageAmount));
     }
 
     public virtual void MakeSparks()
     {
-        UnityEngine.Transform transform = null;
+        UnityEngine.Transform spark = null;
         for (var index = 0; index < 3; ++index)
         {
-            transform = (UnityEngine.Transform) UnityEngine.Object.Instantiate(this.SparkFX, this.transform.position,
+            spark = (UnityEngine.Transform) UnityEngine.Object.Instantiate(this.SparkFX, this.transform.position,
                 Quaternion.identity);
-            Physics.IgnoreCollision(transform.gameObject.collider, this.collider);
+            Physics.IgnoreCollision(spark.gameObject.collider, this.collider);
             // Sparks fly upward against current gravity, whichever way it points.
-            transform.rigidbody.velocity = new Vector3(UnityEngine.Random.Range(-30, 30),
+            spark.rigidbody.velocity = new Vector3(UnityEngine.Random.Range(-30, 30),
                 UnityEngine.Random.Range(40, 80) * -Mathf.Sign(Physics.gravity.y), UnityEngine.Random.Range(-20, 20));
-            UnityEngine.Object.Destroy(transform.gameObject, UnityEngine.Random.Range(0.8f, 1.2f));
+            UnityEngine.Object.Destroy(spark.gameObject, UnityEngine.Random.Range(0.8f, 1.2f));
         }
     }
 
@@ -114,7 +114,7 @@ public class Projectile : MonoBehaviour
     /// </summary>
     public virtual void Explode()
     {
-        UnityEngine.Transform transform =
+        UnityEngine.Transform blast =
             (UnityEngine.Transform) UnityEngine.Object.Instantiate(this.BlastFX, this.transform.position,
                 Quaternion.identity);
         UnityEngine.Object.Destroy(this.gameObject);

@@ -77,8 +77,8 @@ public class ProjectilePlayer : MonoBehaviour
             this.InstantitedSparkFX =
                 (UnityEngine.Transform) UnityEngine.Object.Instantiate(this.SparkFXResource,
                     this.transform.position, Quaternion.identity);
-            var num = Random.Range(-50, 50);
-            this.InstantitedSparkFX.rigidbody.velocity = new Vector3(num, 40 * PlayerControl.GravityDirection, num);
+            var spread = Random.Range(-50, 50);
+            this.InstantitedSparkFX.rigidbody.velocity = new Vector3(spread, 40 * PlayerControl.GravityDirection, spread);
         }
     }
 
@@ -89,9 +89,9 @@ public class ProjectilePlayer : MonoBehaviour
     public virtual void ProjectileDeath()
     {
         // Death particles carry half the projectile's sideways speed.
-        var num = this.rigidbody.velocity.x / 2f;
+        var halfSpeedX = this.rigidbody.velocity.x / 2f;
         var velocity = this.DeathFXEmitter.worldVelocity;
-        velocity.x = num;
+        velocity.x = halfSpeedX;
         this.DeathFXEmitter.worldVelocity = velocity;
         this.DeathFXEmitter.Emit(Random.Range(10, 30));
         this.DeathFXEmitter.gameObject.transform.parent = null;

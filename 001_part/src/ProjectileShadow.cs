@@ -26,25 +26,23 @@ public class ProjectileShadow : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((UnityEngine.Object)Parent != (UnityEngine.Object)null)
+		if (Parent != null)
 		{
 			RaycastHit hitInfo = default(RaycastHit);
-			if (Physics.Raycast(Parent.position, Physics.gravity, out hitInfo, float.PositiveInfinity, (int)GroundMask))
+			if (Physics.Raycast(Parent.position, Physics.gravity, out hitInfo, float.PositiveInfinity, GroundMask))
 			{
 				transform.position = hitInfo.point;
 				// Lifts the shadow slightly off the hit surface.
-				float num = transform.position.y + DistanceFromGround;
+				float height = transform.position.y + DistanceFromGround;
 				Vector3 position = transform.position;
-				float num2;
-				position.y = (num2 = num);
+				position.y = height;
 				transform.position = position;
-				if ((bool)RotatingObject)
+				if (RotatingObject)
 				{
 					transform.rotation = Quaternion.FromToRotation(Vector3.up, hitInfo.normal);
-					float y = RotatingObject.eulerAngles.y;
+					float yaw = RotatingObject.eulerAngles.y;
 					Vector3 eulerAngles = transform.eulerAngles;
-					float num3;
-					eulerAngles.y = (num3 = y);
+					eulerAngles.y = yaw;
 					transform.eulerAngles = eulerAngles;
 				}
 				else

@@ -17,9 +17,9 @@ public class PulseColor : MonoBehaviour
 	public virtual void Update()
 	{
 		// PingPong over duration gives 0..1..0; a duration of zero divides by zero.
-		float num = Mathf.PingPong(Time.time, duration) / duration;
+		float t = Mathf.PingPong(Time.time, duration) / duration;
 		// Accessing materials creates per-renderer material instances.
-		transform.renderer.materials[material].color = Color.Lerp(colorStart, colorEnd, num);
+		transform.renderer.materials[material].color = Color.Lerp(colorStart, colorEnd, t);
 	}
 
 	public virtual void Main()

@@ -26,10 +26,10 @@ public class Reflection : MonoBehaviour
 	public virtual void Update()
 	{
 		// Offset follows the camera position rather than time, so it shifts as the view moves.
-		float num = Camera.main.transform.position.x * scrollSpeedX;
-		float num2 = Camera.main.transform.position.y * scrollSpeedY;
+		float offsetX = Camera.main.transform.position.x * scrollSpeedX;
+		float offsetY = Camera.main.transform.position.y * scrollSpeedY;
 		// The enum value's name is used as the shader texture property name.
-		renderer.materials[materialID].SetTextureOffset(RuntimeServices.op_Addition(string.Empty, Type), new Vector2(num, num2));
+		renderer.materials[materialID].SetTextureOffset(RuntimeServices.op_Addition(string.Empty, Type), new Vector2(offsetX, offsetY));
 	}
 
 	public virtual void Main()

@@ -34,7 +34,7 @@ public class RemoveFromListIfUnavailable : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
-		yield return (object)new WaitForSeconds((float)0);
+		yield return new WaitForSeconds(0f);
 		if (useDeviceFilter)
 		{
 			// On Fire TV the item is removed unless includeAmazonTV is set, whatever the platform
@@ -76,9 +76,9 @@ public class RemoveFromListIfUnavailable : MonoBehaviour
 		else if (isAmazonItem && !DevicePrefs.OnFireTv || isCurrentlyUnavailable)
 		{
 			// A null parent means the item is not currently in the list.
-			if ((UnityEngine.Object)transform.parent != (UnityEngine.Object)null)
+			if (transform.parent != null)
 			{
-				print((object)"REMOVING");
+				print("REMOVING");
 				ListManager.RemoveItem((IUIListObject)GetComponent(typeof(IUIListObject)), true);
 			}
 		}
@@ -90,10 +90,10 @@ public class RemoveFromListIfUnavailable : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator TestAvailability()
 	{
-		yield return (object)new WaitForSeconds(0.1f);
+		yield return new WaitForSeconds(0.1f);
 		if (PlayerPrefs.GetInt(playerPrefKey) == 1)
 		{
-			if ((UnityEngine.Object)transform.parent == (UnityEngine.Object)null)
+			if (transform.parent == null)
 			{
 				gameObject.SetActive(true);
 				int numItems = ListManager.Count;
@@ -108,7 +108,7 @@ public class RemoveFromListIfUnavailable : MonoBehaviour
 					RemoveFromListIfUnavailable removeFromListIfUnavailable = (RemoveFromListIfUnavailable)other.GetComponent(typeof(RemoveFromListIfUnavailable));
 					// Inserts before the first entry with a larger defaultIdx, keeping the list
 					// sorted ascending; entries without this component are skipped.
-					if ((UnityEngine.Object)removeFromListIfUnavailable != (UnityEngine.Object)null && defaultIdx < removeFromListIfUnavailable.defaultIdx)
+					if (removeFromListIfUnavailable != null && defaultIdx < removeFromListIfUnavailable.defaultIdx)
 					{
 						ListManager.InsertItem((IUIListObject)GetComponent(typeof(IUIListObject)), i);
 						yield break;
@@ -118,7 +118,7 @@ public class RemoveFromListIfUnavailable : MonoBehaviour
 				ListManager.InsertItem((IUIListObject)GetComponent(typeof(IUIListObject)), numItems);
 			}
 		}
-		else if ((UnityEngine.Object)transform.parent != (UnityEngine.Object)null)
+		else if (transform.parent != null)
 		{
 			// Removed without destroying so it can be inserted again later.
 			ListManager.RemoveItem((IUIListObject)GetComponent(typeof(IUIListObject)), false);

@@ -21,12 +21,10 @@ public class ScaleExhaust : MonoBehaviour
 	{
 		// Scale swings between DefaultScale and DefaultScale + Speed*Amount; with defaults, from
 		// the base value to base + 0.125.
-		float num = Mathf.PingPong(Time.time, Speed) * Amount + DefaultScale;
+		float scale = Mathf.PingPong(Time.time, Speed) * Amount + DefaultScale;
 		Vector3 localScale = transform.localScale;
-		float x;
-		localScale.x = (x = num);
-		Vector3 vector;
-		transform.localScale = (vector = localScale);
+		localScale.x = scale;
+		transform.localScale = localScale;
 	}
 
 	public virtual void Main()

@@ -20,7 +20,7 @@ public class ScrollUVsCameraManager : MonoBehaviour
 
 	private float nextUpdate;
 
-	private float currentTime;
+	private float cameraX;
 
 	public virtual void Awake()
 	{
@@ -32,16 +32,16 @@ public class ScrollUVsCameraManager : MonoBehaviour
 		if (!(Time.time <= nextUpdate))
 		{
 			// The camera's X position is used in place of time; updates are spaced by Time.time.
-			currentTime = Camera.main.transform.position.x;
+			cameraX = Camera.main.transform.position.x;
 			nextUpdate = Time.time + updateRate;
-			offsetX = Mathf.Repeat(currentTime * scrollSpeedX, 1f);
-			offsetY = Mathf.Repeat(currentTime * scrollSpeedY, 1f);
-			int num = 0;
-			while (num < ScrollMaterial.Length)
+			offsetX = Mathf.Repeat(cameraX * scrollSpeedX, 1f);
+			offsetY = Mathf.Repeat(cameraX * scrollSpeedY, 1f);
+			int i = 0;
+			while (i < ScrollMaterial.Length)
 			{
 				// Writes the shared materials directly, so changes persist in the assets.
-				ScrollMaterial[num].SetTextureOffset("_Reflect", new Vector2(offsetX, offsetY));
-				num++;
+				ScrollMaterial[i].SetTextureOffset("_Reflect", new Vector2(offsetX, offsetY));
+				i++;
 			}
 		}
 	}

@@ -85,9 +85,8 @@ public class SideScroll : MonoBehaviour
             // there.
             if(PlayerControl.Halfway == true)
             {
-                float X;
-                X = HalfwayMarker.StartPointPosition.x;
-                transform.position = new Vector3 ( X, transform.position.y, transform.position.z);
+                float halfwayX = HalfwayMarker.StartPointPosition.x;
+                transform.position = new Vector3 ( halfwayX, transform.position.y, transform.position.z);
             }
 
     }
