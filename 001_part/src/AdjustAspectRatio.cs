@@ -13,9 +13,9 @@ public class AdjustAspectRatio : MonoBehaviour
 		// exactly 1.
 		float	scale	= 1.0f + ( (float)Screen.width / (float)Screen.height - 1.5f ) * 0.6f;
 			
-		Vector3	newAngle	= transform.localScale;
-				newAngle.x	= scale;
+		Vector3	newScale	= transform.localScale;
+				newScale.x	= scale;
 		
-		transform.localScale	= newAngle;
+		transform.localScale	= newScale;
 	}
 }

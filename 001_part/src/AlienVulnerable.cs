@@ -68,9 +68,9 @@ public class AlienVulnerable : MonoBehaviour
 	{
 		var VulnerableAnimation	= (Transform)	Instantiate( HitSplash, transform.position, transform.rotation );
 			// Pushes the splash 25 units along z so it draws apart from the alien.
-			var newPos	= VulnerableAnimation.transform.position.z + 25;
+			var newZ	= VulnerableAnimation.transform.position.z + 25;
 			Vector3 newPosition	= VulnerableAnimation.transform.position;
-				newPosition.z	= newPos;
+				newPosition.z	= newZ;
 			VulnerableAnimation.transform.position	= newPosition;
 			VulnerableAnimation.parent	= transform;
 		

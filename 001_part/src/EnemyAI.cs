@@ -61,10 +61,10 @@ void  Update()  {
  
     // LevelManager.player is used before the null check further down, so a missing player throws
     // here first.
-    float GetDistance = Vector3.Distance(LevelManager.player.transform.position, transform.position);
+    float playerDistance = Vector3.Distance(LevelManager.player.transform.position, transform.position);
     // Everything below, including stun recovery, pauses while the player is more than 150 units
     // away.
-    if (GetDistance > 150) {return;}                    // Don't update AI until we're withing 150 units of the player.. Saves CPU power and battery life if enemies are offscreen
+    if (playerDistance > 150) {return;}                    // Don't update AI until we're withing 150 units of the player.. Saves CPU power and battery life if enemies are offscreen
     // Maps the physics gravity sign to 1 for normal gravity (negative y) and -1 for inverted, so
     // spawned pickups and sparks are thrown "up" in either case.
     gravityDirection = (int)(-Mathf.Sign(Physics.gravity.y));
@@ -182,9 +182,9 @@ public	void KillEnemy() {                          // Kills the enemy and genera
     for (var j = 0; j < DeathObject.Length; j++) {          // Create x number of death debris components at our numerous assets
 	debrisObject = (Transform)Instantiate(DeathObject[j], transform.position, Quaternion.identity);	// Instantitate the object
         r = Random.Range(-1f, 1f);                          // Random position an orientation
-				float anotherOne = Random.Range (-1f, 1f);
-	debrisObject.rigidbody.velocity = new Vector3(r, 0.5f, anotherOne) *150;	// Throw the object in a random direction
-        debrisObject.rigidbody.angularVelocity = new Vector3(r, anotherOne, r) * 150;
+				float randomZ = Random.Range (-1f, 1f);
+	debrisObject.rigidbody.velocity = new Vector3(r, 0.5f, randomZ) *150;	// Throw the object in a random direction
+        debrisObject.rigidbody.angularVelocity = new Vector3(r, randomZ, r) * 150;
 	
 	Physics.IgnoreCollision(debrisObject.gameObject.collider, LevelManager.player.collider);// If player is standing on the play, dont' knock em off immediately
 	
@@ -212,9 +212,9 @@ public void MakeSparks() {                                                  // C
 public void EnemyHitFlash() {                       // Hit Flash (or visual indication we've been damaged)
     // Resetting the counter delays the next shot a full ShootingFrequency after each hit.
     ShootingCounter =0;                             // A bug appears to allow us to fire while we're stunned, this resolves that issue
-    Transform splito = (Transform)Instantiate (HitSplash, transform.position, transform.rotation);	// Generate the hit effect already attached to the transform
-    splito.parent = transform;	
-    Destroy (splito.gameObject, 1.0f);              // Destroy it - we don't need it!
+    Transform splash = (Transform)Instantiate (HitSplash, transform.position, transform.rotation);	// Generate the hit effect already attached to the transform
+    splash.parent = transform;	
+    Destroy (splash.gameObject, 1.0f);              // Destroy it - we don't need it!
     }
 						
 	public void UpdateHit()  {

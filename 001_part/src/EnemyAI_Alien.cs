@@ -80,10 +80,10 @@ public void BossDead(){										// This function is called from another method 
 						
 	for (var j = 0; j < DeathObject.Length; j++) {
 	DebrisObject = (Transform)Instantiate(DeathObject[j], ProjectileStart.position, Quaternion.identity);
-	float r = Random.Range(-1f, 1f);
-	float anotherOne = Random.Range(-1f, 1f);
-	DebrisObject.rigidbody.velocity = new Vector3(r, 0.5f, anotherOne) *150;
-	DebrisObject.rigidbody.angularVelocity = new Vector3(r, anotherOne, r) * 150;
+	float randomX = Random.Range(-1f, 1f);
+	float randomZ = Random.Range(-1f, 1f);
+	DebrisObject.rigidbody.velocity = new Vector3(randomX, 0.5f, randomZ) *150;
+	DebrisObject.rigidbody.angularVelocity = new Vector3(randomX, randomZ, randomX) * 150;
 	
 	// Debris is tripled in scale each time it spawns from the prefab, not compounded across
 	// pieces.

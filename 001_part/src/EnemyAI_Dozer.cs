@@ -233,9 +233,9 @@ public class EnemyAI_Dozer : MonoBehaviour
     public virtual void KillEnemy() {
         EnemyDead = true;
         LevelManager.EnemiesKilled += 1;
-        int current = PlayerPrefs.GetInt("TotalEnemiesDestroyed");
-        current++;
-        PlayerPrefs.SetInt("TotalEnemiesDestroyed", current);
+        int totalDestroyed = PlayerPrefs.GetInt("TotalEnemiesDestroyed");
+        totalDestroyed++;
+        PlayerPrefs.SetInt("TotalEnemiesDestroyed", totalDestroyed);
         // RunTimeScripts is only set in Awake when that object exists in the scene.
         if(RunTimeScripts != null) RunTimeScripts.SendMessage("EnemyAchievements");
         Vector3 dropPosition = EnemyTransform.position;
@@ -271,30 +271,30 @@ public class EnemyAI_Dozer : MonoBehaviour
             PickUpResource = (Transform)Resources.Load("Objects/EnergyCubeEnemyDrop", typeof(Transform));
             this.PickUp = (Transform)UnityEngine.Object.Instantiate(PickUpResource, dropPosition, Quaternion.identity);
             this.PickUp.audio.Play();
-            float vertical_1 = UnityEngine.Random.Range(-1f, 1f);
-            float horizontal_1 = UnityEngine.Random.Range(0.2f, 1);
-            this.PickUp.rigidbody.velocity = (new Vector3(horizontal_1 * PlayerControl.direction, (1 + (vertical_1 * 0.5f)) * PlayerControl.GravityDirection, 0)) * 80;
-            this.PickUp.rigidbody.angularVelocity = (new Vector3(vertical_1, horizontal_1, vertical_1)) * 50;
+            float vertical = UnityEngine.Random.Range(-1f, 1f);
+            float horizontal = UnityEngine.Random.Range(0.2f, 1);
+            this.PickUp.rigidbody.velocity = (new Vector3(horizontal * PlayerControl.direction, (1 + (vertical * 0.5f)) * PlayerControl.GravityDirection, 0)) * 80;
+            this.PickUp.rigidbody.angularVelocity = (new Vector3(vertical, horizontal, vertical)) * 50;
         }       else {
             // The coin loop uses the Objects/Coin prefab loaded in Awake, because PickUpResource
             // is only replaced when a special drop is picked.
             for(int PickUpLoop = 0; PickUpLoop < PickUpAmout; PickUpLoop++) {
                 this.PickUp = (Transform)UnityEngine.Object.Instantiate(PickUpResource, dropPosition, Quaternion.identity);
                 this.PickUp.audio.Play();
-                float vertical_2 = UnityEngine.Random.Range(-1f, 1f);
-                float horizontal_2 = UnityEngine.Random.Range(0.2f, 1);
+                float vertical = UnityEngine.Random.Range(-1f, 1f);
+                float horizontal = UnityEngine.Random.Range(0.2f, 1);
                 // The horizontal push grows with the loop index, so the first coin goes straight
                 // up and later coins spread out further.
-                this.PickUp.rigidbody.velocity = (new Vector3(horizontal_2 * PickUpLoop * 0.2f * PlayerControl.direction, (1 + (vertical_2 * 0.5f)) * PlayerControl.GravityDirection, 0)) * 80;
-                this.PickUp.rigidbody.angularVelocity = (new Vector3(vertical_2, horizontal_2, vertical_2)) * 50;
+                this.PickUp.rigidbody.velocity = (new Vector3(horizontal * PickUpLoop * 0.2f * PlayerControl.direction, (1 + (vertical * 0.5f)) * PlayerControl.GravityDirection, 0)) * 80;
+                this.PickUp.rigidbody.angularVelocity = (new Vector3(vertical, horizontal, vertical)) * 50;
             }
         }
         for(int deathLoop = 0; deathLoop < DeathObject.Length; deathLoop++) {
             DebrisObject = (Transform)UnityEngine.Object.Instantiate(DeathObject[deathLoop], this.transform.position, Quaternion.identity);
-            float vertical_3 = UnityEngine.Random.Range(-1f, 1f);
-            float horizontal_3 = UnityEngine.Random.Range(-1f, 1f);
-            DebrisObject.rigidbody.velocity = (new Vector3(vertical_3, 0.5f * PlayerControl.GravityDirection, horizontal_3)) * 150;
-            DebrisObject.rigidbody.angularVelocity = (new Vector3(vertical_3, horizontal_3, vertical_3)) * 150;
+            float randomX = UnityEngine.Random.Range(-1f, 1f);
+            float randomZ = UnityEngine.Random.Range(-1f, 1f);
+            DebrisObject.rigidbody.velocity = (new Vector3(randomX, 0.5f * PlayerControl.GravityDirection, randomZ)) * 150;
+            DebrisObject.rigidbody.angularVelocity = (new Vector3(randomX, randomZ, randomX)) * 150;
             // Debris passes through the player and is removed after 3 seconds.
             Physics.IgnoreCollision(DebrisObject.gameObject.collider, LevelManager.player.collider);
             UnityEngine.Object.Destroy(DebrisObject.gameObject, 3);

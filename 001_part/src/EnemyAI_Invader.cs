@@ -37,9 +37,9 @@ public class EnemyAI_Invader : MonoBehaviour
                 this.transform.position = position;
             }
             else if(this.transform.position.x >= LeftBorder) {
-                Vector3 position_1 = this.transform.position;
-                position_1.x = RightBorder;
-                this.transform.position = position_1;
+                Vector3 position = this.transform.position;
+                position.x = RightBorder;
+                this.transform.position = position;
             }
             if(Shooter && !(Time.time <= nextDrop)) {
                 nextDrop = (Time.time + UnityEngine.Random.Range(bombingFrequency / 2, bombingFrequency + (bombingFrequency / 2)));

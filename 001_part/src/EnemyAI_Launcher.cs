@@ -164,9 +164,9 @@ public class EnemyAI_Launcher : MonoBehaviour {
 				
 				// Maps MovementDirection to a yaw: -1 gives 180 degrees, 1 gives 0 degrees. Any
 				// other value gives a yaw that is neither of the two facings.
-				int dir = 90 + -MovementDirection * 90;
+				int yaw = 90 + -MovementDirection * 90;
 				Vector3 FacingAngles = EnemyObject.transform.localEulerAngles;
-				FacingAngles.y = dir;
+				FacingAngles.y = yaw;
 				EnemyObject.transform.localEulerAngles = FacingAngles;
 			}
 			
@@ -175,7 +175,7 @@ public class EnemyAI_Launcher : MonoBehaviour {
 	}
 	
 	public IEnumerator Shoot () {
-		int temDir = MovementDirection; //Stores the giving direction to shoot in
+		int savedDirection = MovementDirection; //Stores the giving direction to shoot in
 		// Setting MovementDirection to 0 stops patrol force during the 0.4 s wind-up. The stored
 		// direction is restored before the bullet spawns.
 		MovementDirection = 0; //Stops movement temporarily to shoot
@@ -188,7 +188,7 @@ public class EnemyAI_Launcher : MonoBehaviour {
 		//Spawn the projectile at the robot's shoot position (in right-facing direction)
 
 		audio.PlayOneShot(ShootSound);
-		MovementDirection = temDir;
+		MovementDirection = savedDirection;
 		
 		//Spawn Bullet
 		Transform Bullet = null;
@@ -218,9 +218,9 @@ public class EnemyAI_Launcher : MonoBehaviour {
 		if (UpsideDown == false) EnemyRigidBody.AddForce(Vector3.right * ( MovementDirection * (Speed + SuperJumpSpeedModifier)));
 		
 		//Turn this object towards its target based off of his movement direction
-		float dir = Mathf.LerpAngle(EnemyTransform.localEulerAngles.y, 90 * MovementDirection - 90, Time.deltaTime * 7.5f);
+		float yaw = Mathf.LerpAngle(EnemyTransform.localEulerAngles.y, 90 * MovementDirection - 90, Time.deltaTime * 7.5f);
 		Vector3 FacingAngles = EnemyTransform.localEulerAngles;
-		FacingAngles.y = dir;
+		FacingAngles.y = yaw;
 		EnemyTransform.localEulerAngles = FacingAngles;
 	}
 
@@ -233,9 +233,9 @@ public class EnemyAI_Launcher : MonoBehaviour {
 		MovementDirection *= -1;
 		// Same mapping as in UpdateShoot, applied after the flip, so a robot moving -1 that turns
 		// ends up at 0 degrees facing +X.
-		int dir = 90 + -MovementDirection * 90;
+		int yaw = 90 + -MovementDirection * 90;
 		Vector3 FacingAngles = EnemyObject.transform.localEulerAngles;
-		FacingAngles.y = dir;
+		FacingAngles.y = yaw;
 		EnemyObject.transform.localEulerAngles = FacingAngles;
 		yield return new WaitForSeconds (0.5F); //Give some time for the enemy to turn around before allowing movement again
 		TurningAround = false;
@@ -310,9 +310,9 @@ public class EnemyAI_Launcher : MonoBehaviour {
 		//Increment enemies killed
 		LevelManager.EnemiesKilled += 1;
 		//Increment the total amount of enemies the player has destroyed
-		int temEnemyDestroy = PlayerPrefs.GetInt("TotalEnemiesDestroyed");
-		temEnemyDestroy++;
-		PlayerPrefs.SetInt("TotalEnemiesDestroyed", temEnemyDestroy);
+		int totalDestroyed = PlayerPrefs.GetInt("TotalEnemiesDestroyed");
+		totalDestroyed++;
+		PlayerPrefs.SetInt("TotalEnemiesDestroyed", totalDestroyed);
 		//Run the enemy achievement checker
 		if (RunTimeScripts != null) RunTimeScripts.SendMessage("EnemyAchievements");
 		
@@ -341,13 +341,13 @@ public class EnemyAI_Launcher : MonoBehaviour {
 			PickUp.audio.Play();
 			
 			// throw the pickup in a random direction
-			float temZ = Random.Range(-1.0f,1.0f);
-			float temX = Random.Range(0.2f,1.0f);
+			float randomY = Random.Range(-1.0f,1.0f);
+			float randomX = Random.Range(0.2f,1.0f);
 			// Pickups are thrown toward PlayerControl.direction, and upward relative to
 			// GravityDirection, at 40 to 120 units of vertical speed.
-			PickUp.rigidbody.velocity = new Vector3(temX * PlayerControl.direction, (1 + temZ * 0.5f) * PlayerControl.GravityDirection, 0) * 80;
+			PickUp.rigidbody.velocity = new Vector3(randomX * PlayerControl.direction, (1 + randomY * 0.5f) * PlayerControl.GravityDirection, 0) * 80;
 			// throw some spin on the moneh
-			PickUp.rigidbody.angularVelocity = new Vector3(temZ, temX, temZ) * 50;
+			PickUp.rigidbody.angularVelocity = new Vector3(randomY, randomX, randomY) * 50;
 		}
 		else if (AmmoAmount <= 3  && Globals.GetDropChance("EnemyAmmoDrop", 0.5f) > Random.value) { //If the player is almost out of ammo for a weapon, and if the EnemyAmmoDrop chance says so, then drop an ammo canister
 			PickUpResource = (Transform)Resources.Load("Objects/EnergyCubeEnemyDrop", typeof(Transform));
@@ -357,11 +357,11 @@ public class EnemyAI_Launcher : MonoBehaviour {
 				PickUp.audio.Play();
 				
 				// throw the pickup in a random direction
-				float temZ = Random.Range(-1.0f,1.0f);
-				float temX = Random.Range(0.2f,1.0f);
-				PickUp.rigidbody.velocity = new Vector3(temX * PlayerControl.direction, (1 + temZ * 0.5f) * PlayerControl.GravityDirection, 0) * 80;
+				float randomY = Random.Range(-1.0f,1.0f);
+				float randomX = Random.Range(0.2f,1.0f);
+				PickUp.rigidbody.velocity = new Vector3(randomX * PlayerControl.direction, (1 + randomY * 0.5f) * PlayerControl.GravityDirection, 0) * 80;
 				// throw some spin on the moneh
-				PickUp.rigidbody.angularVelocity = new Vector3(temZ, temX, temZ) * 50;
+				PickUp.rigidbody.angularVelocity = new Vector3(randomY, randomX, randomY) * 50;
 			}
 		else {
 			// If PickUpAmout is 0 or less, no coins drop.
@@ -370,23 +370,23 @@ public class EnemyAI_Launcher : MonoBehaviour {
 				PickUp.audio.Play();
 				
 				// throw the pickup in a random direction
-				float temZ = Random.Range(-1.0f,1.0f);
-				float temX = Random.Range(0.2f,1.0f);
+				float randomY = Random.Range(-1.0f,1.0f);
+				float randomX = Random.Range(0.2f,1.0f);
 				// Horizontal speed grows with i, so the first coin (i = 0) goes straight up. For
-				// example, i = 3 and temX = 1 gives x = 0.6 * 80 = 48.
-				PickUp.rigidbody.velocity = new Vector3(temX * i * 0.2f * PlayerControl.direction, (1 + temZ * 0.5f) * PlayerControl.GravityDirection, 0) * 80;
+				// example, i = 3 and randomX = 1 gives x = 0.6 * 80 = 48.
+				PickUp.rigidbody.velocity = new Vector3(randomX * i * 0.2f * PlayerControl.direction, (1 + randomY * 0.5f) * PlayerControl.GravityDirection, 0) * 80;
 				// throw some spin on the moneh
-				PickUp.rigidbody.angularVelocity = new Vector3(temZ, temX, temZ) * 50;
+				PickUp.rigidbody.angularVelocity = new Vector3(randomY, randomX, randomY) * 50;
 			}
 		}
 		
 		//Spawn debris objects
 		for (int i = 0; i < DeathObject.Length; i++) {
 				DebrisObject = (Transform)Instantiate(DeathObject[i], transform.position, Quaternion.identity);
-				float temv = Random.Range(-1.0f,1.0f);
-				float temcount = Random.Range(-1.0f,1.0f);
-				DebrisObject.rigidbody.velocity = new Vector3(temv, 1 * PlayerControl.GravityDirection, temcount) * 100;
-				DebrisObject.rigidbody.angularVelocity = new Vector3(temv, temcount, temv) * 150;
+				float randomX = Random.Range(-1.0f,1.0f);
+				float randomZ = Random.Range(-1.0f,1.0f);
+				DebrisObject.rigidbody.velocity = new Vector3(randomX, 1 * PlayerControl.GravityDirection, randomZ) * 100;
+				DebrisObject.rigidbody.angularVelocity = new Vector3(randomX, randomZ, randomX) * 150;
 				// Debris removes itself after 3 seconds.
 				Destroy(DebrisObject.gameObject, 3);
 		}

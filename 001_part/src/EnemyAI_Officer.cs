@@ -313,9 +313,9 @@ public class EnemyAI_Officer : MonoBehaviour
     {
         // A value from 0 to 1 that bounces every 0.2 s, making the alarm flicker between red and
         // blue.
-        float Sine = Mathf.PingPong(Time.time, 0.2f) / 0.2f;
+        float t = Mathf.PingPong(Time.time, 0.2f) / 0.2f;
         
-        AlarmObject.material.color = Color.Lerp(Color.red, Color.blue, Sine);
+        AlarmObject.material.color = Color.Lerp(Color.red, Color.blue, t);
     }
     
     public IEnumerator TurnAround(bool ShouldJump)
