@@ -308,7 +308,7 @@ public class EnemyAI_Dozer : MonoBehaviour
         // Only near-vertical contacts with ground count (|normal.y| above 0.9); touching the
         // ground from the underside while level, or from above while turned about 180 degrees,
         // marks the enemy upside down, which stops its drive force for good.
-        if(Mathf.Abs(contact.normal.y) > 0.899999976f && collision.gameObject.CompareTag("Ground")) {
+        if(Mathf.Abs(contact.normal.y) > 0.9f && collision.gameObject.CompareTag("Ground")) {
             if(contact.normal.y < 0 && (EnemyTransform.localEulerAngles.z < 1 || EnemyTransform.localEulerAngles.z > 359)) {
                 UpsideDown = true;
             }
@@ -320,7 +320,7 @@ public class EnemyAI_Dozer : MonoBehaviour
             // Contacts that are not clearly from above relative to gravity hurt the player and
             // knock this enemy back; a contact from above is a stomp that deals double stomp
             // damage.
-            if(-contact.normal.y * PlayerControl.GravityDirection <= 0.699999988f) {
+            if(-contact.normal.y * PlayerControl.GravityDirection <= 0.7f) {
                 PlayerControl.HitDirection = (int)Mathf.Sign(contact.normal.x);
                 LevelManager.player.SendMessage("TakeDamage", -DamageAmount);
                 EnemyRenderer.materials[1].mainTexture = EyeTextures[1];
