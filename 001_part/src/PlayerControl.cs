@@ -455,10 +455,10 @@ public class PlayerControl : MonoBehaviour
 		FaceMaterial.mainTexture = FaceTextures[0];
 		CanResetFace = true;
 		PlayerRenderers = GetComponentsInChildren(typeof(Renderer));
-		GameObject gameObject = GameObject.Find("LevelSelectGUI");
-		if (gameObject)
+		GameObject levelSelectGUI = GameObject.Find("LevelSelectGUI");
+		if (levelSelectGUI)
 		{
-			LevelSelectControl = (LevelSelectController)gameObject.GetComponent(typeof(LevelSelectController));
+			LevelSelectControl = (LevelSelectController)levelSelectGUI.GetComponent(typeof(LevelSelectController));
 		}
 		ShadowObject = transform.Find("Shadow");
 		Shadow = (Projector)ShadowObject.GetComponent(typeof(Projector));
@@ -512,8 +512,8 @@ public class PlayerControl : MonoBehaviour
 		if (Halfway)
 		{
 			LevelManager.levelTime += 60;
-			GameObject gameObject2 = GameObject.Find("HalfwayMarker");
-			gameObject2.BroadcastMessage("SetStartPosition");
+			GameObject halfwayMarker = GameObject.Find("HalfwayMarker");
+			halfwayMarker.BroadcastMessage("SetStartPosition");
 			transform.position = HalfwayMarker.StartPointPosition;
 		}
 		LevelLoadDoor.currentLevel = Application.loadedLevelName;
@@ -548,13 +548,13 @@ public class PlayerControl : MonoBehaviour
 	{
 		// UpdateHealthMeter(0) refreshes the bar and color without changing health beyond capping
 		// it at the maximum.
-		if ((bool)LevelController.HealthMeter)
+		if (LevelController.HealthMeter)
 		{
 			HealthBar = LevelController.HealthMeter;
 			StartCoroutine(UpdateHealthMeter(0f));
 			HealthBar.color = CurrentHealthColour;
 		}
-		if ((bool)LevelController.Manager)
+		if (LevelController.Manager)
 		{
 			GearHolder = LevelController.Manager.GearGUI;
 			CoinHolder = LevelController.Manager.CoinGUI;
@@ -567,7 +567,7 @@ public class PlayerControl : MonoBehaviour
 			IconDoubleLaser = LevelController.Manager.GunDbLaser;
 			IconBazooka = LevelController.Manager.GunBazooka;
 		}
-		else if ((bool)LevelSelectController.Manager)
+		else if (LevelSelectController.Manager)
 		{
 			GearHolder = LevelSelectController.Manager.GearGUI;
 			CoinHolder = LevelSelectController.Manager.CoinGUI;
@@ -629,8 +629,8 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		float num = 7f;
-		float num2 = 15f;
+		float risingHoverLift = 7f;
+		float fallingHoverLift = 15f;
 		lookRight.weight = 0f;
 		lookLeft.weight = 0f;
 		if (!playerhascontrol)
@@ -640,49 +640,48 @@ public class PlayerControl : MonoBehaviour
 		movement = Vector3.zero;
 		Vector3 position = transform.position;
 		// The player is held on the z = 0 plane every step.
-		float num3 = (position.z = 0f);
-		Vector3 vector = (transform.position = position);
+		position.z = 0f;
+		transform.position = position;
 		if (!rigidbody.isKinematic)
 		{
 			// Horizontal speed is capped at MaxVelocity and vertical speed at ±200.
-			float num4 = Mathf.Clamp(rigidbody.velocity.x, -MaxVelocity, MaxVelocity);
+			float clampedVelocityX = Mathf.Clamp(rigidbody.velocity.x, -MaxVelocity, MaxVelocity);
 			Vector3 velocity = rigidbody.velocity;
-			float num5 = (velocity.x = num4);
-			Vector3 vector3 = (rigidbody.velocity = velocity);
-			float num6 = Mathf.Clamp(rigidbody.velocity.y, -200f, 200f);
+			velocity.x = clampedVelocityX;
+			rigidbody.velocity = velocity;
+			float clampedVelocityY = Mathf.Clamp(rigidbody.velocity.y, -200f, 200f);
 			velocity = rigidbody.velocity;
-			float num7 = (velocity.y = num6);
-			vector3 = (rigidbody.velocity = velocity);
+			velocity.y = clampedVelocityY;
+			rigidbody.velocity = velocity;
 		}
-		float num8;
-		Vector3 velocity2;
-		float num9;
+		float boardTilt;
+		Vector3 boardAngles;
 		if (LockScreen)
 		{
 			if (!LevelManager.LevelSelectScreen)
 			{
 				// Mathf.Clamp takes the minimum first, so RightBorder is the lower x limit and
 				// LeftBorder the upper one.
-				float num10 = Mathf.Clamp(transform.position.x, LevelManager.RightBorder, LevelManager.LeftBorder);
-				Vector3 position2 = transform.position;
-				num9 = (position2.x = num10);
-				Vector3 vector5 = (transform.position = position2);
+				float clampedX = Mathf.Clamp(transform.position.x, LevelManager.RightBorder, LevelManager.LeftBorder);
+				Vector3 playerPosition = transform.position;
+				playerPosition.x = clampedX;
+				transform.position = playerPosition;
 			}
 			else
 			{
 				if (LevelManager.RightBorderLocked)
 				{
-					float num10 = Mathf.Max(transform.position.x, LevelManager.RightBorder);
-					Vector3 position2 = transform.position;
-					num9 = (position2.x = num10);
-					Vector3 vector6 = (transform.position = position2);
+					float clampedX = Mathf.Max(transform.position.x, LevelManager.RightBorder);
+					Vector3 playerPosition = transform.position;
+					playerPosition.x = clampedX;
+					transform.position = playerPosition;
 				}
 				if (LevelManager.LeftBorderLocked)
 				{
-					float num10 = Mathf.Min(transform.position.x, LevelManager.LeftBorder);
-					Vector3 position2 = transform.position;
-					num9 = (position2.x = num10);
-					Vector3 vector7 = (transform.position = position2);
+					float clampedX = Mathf.Min(transform.position.x, LevelManager.LeftBorder);
+					Vector3 playerPosition = transform.position;
+					playerPosition.x = clampedX;
+					transform.position = playerPosition;
 				}
 			}
 		}
@@ -726,11 +725,11 @@ public class PlayerControl : MonoBehaviour
 		{
 			// The stick value is negated, so pushing positive gives a negative movement.x and a
 			// direction of -1.
-			movement.x = (0f - thumbPadMovement) * (float)(movementSpeed + SuperJumpSpeedModifier);
+			movement.x = (0f - thumbPadMovement) * (movementSpeed + SuperJumpSpeedModifier);
 			// This is the dead zone. With movementSpeed 50, a stick value of 0.15 gives 7.5 / 50 =
 			// 0.15, which is below 0.19 and so is zeroed. The ratio uses movementSpeed without
 			// SuperJumpSpeedModifier.
-			if (Mathf.Abs(movement.x / (float)movementSpeed) < 0.19f)
+			if (Mathf.Abs(movement.x / movementSpeed) < 0.19f)
 			{
 				movement.x = 0f;
 			}
@@ -744,13 +743,13 @@ public class PlayerControl : MonoBehaviour
 		}
 		else
 		{
-			movement.x = (0f - thumbPadMovement) * (float)(airSpeed + SuperJumpSpeedModifier);
+			movement.x = (0f - thumbPadMovement) * (airSpeed + SuperJumpSpeedModifier);
 			SetRandomJump();
 			newRotation = 0f;
-			num8 = Mathf.LerpAngle(BoardTransform.localEulerAngles.z, newRotation, Time.deltaTime * 6f);
-			velocity2 = BoardTransform.localEulerAngles;
-			float num11 = (velocity2.z = num8);
-			Vector3 vector8 = (BoardTransform.localEulerAngles = velocity2);
+			boardTilt = Mathf.LerpAngle(BoardTransform.localEulerAngles.z, newRotation, Time.deltaTime * 6f);
+			boardAngles = BoardTransform.localEulerAngles;
+			boardAngles.z = boardTilt;
+			BoardTransform.localEulerAngles = boardAngles;
 			BoardRelativeRight = -BoardTransform.TransformDirection(Vector3.right);
 			inAirCounter += Time.deltaTime;
 			if (rigidbody.velocity.y > 80f)
@@ -773,21 +772,21 @@ public class PlayerControl : MonoBehaviour
 		lookRight.weight = -direction * GravityDirection;
 		lookLeft.weight = direction * GravityDirection;
 		// The yaw target is 0 degrees for direction -1 and 180 for direction 1.
-		float num12 = Mathf.LerpAngle(BoardTransform.localEulerAngles.y, 90 * direction + 90, Time.deltaTime * 7.5f);
-		Vector3 velocity3 = BoardTransform.localEulerAngles;
-		num9 = (velocity3.y = num12);
-		Vector3 vector9 = (BoardTransform.localEulerAngles = velocity3);
+		float boardYaw = Mathf.LerpAngle(BoardTransform.localEulerAngles.y, 90 * direction + 90, Time.deltaTime * 7.5f);
+		Vector3 yawAngles = BoardTransform.localEulerAngles;
+		yawAngles.y = boardYaw;
+		BoardTransform.localEulerAngles = yawAngles;
 		// Only the size of movement.x is used. The push direction comes from the board's
 		// orientation, which already follows the facing yaw and the ground slope.
 		rigidbody.AddForce(BoardRelativeRight * Mathf.Abs(movement.x));
 		// The camera lead grows by |vx|/200 each step toward the facing side, up to ±10. At 35
 		// units/s that is 0.175 per step, so it reaches the limit in about 57 steps.
-		cameraOffset += Mathf.Abs(rigidbody.velocity.x) / 200f * (float)direction;
+		cameraOffset += Mathf.Abs(rigidbody.velocity.x) / 200f * direction;
 		cameraOffset = Mathf.Clamp(cameraOffset, -10, 10);
-		float num13 = BoardTransform.position.x + cameraOffset;
+		float cameraX = BoardTransform.position.x + cameraOffset;
 		position = cameraTarget.transform.position;
-		float num14 = (position.x = num13);
-		vector = (cameraTarget.transform.position = position);
+		position.x = cameraX;
+		cameraTarget.transform.position = position;
 		if (jumpButtonDown)
 		{
 			// canJump is set only by OnCollisionStay and cleared on release. A jump therefore
@@ -843,7 +842,7 @@ public class PlayerControl : MonoBehaviour
 			}
 			// HoverCounter is in seconds and is refilled only on landing and in SetUpSuitModifier.
 			// Once it goes negative, hovering gives no lift until the next landing.
-			if (!((double)HoverCounter < 0.0))
+			if (!(HoverCounter < 0f))
 			{
 				HoverCounter -= Time.deltaTime;
 				// Lift is stronger (15) while falling along gravity than while rising (7). This
@@ -852,20 +851,20 @@ public class PlayerControl : MonoBehaviour
 				{
 					if (rigidbody.velocity.y <= 0f)
 					{
-						NewJumpAmount = (int)num2;
+						NewJumpAmount = (int)fallingHoverLift;
 					}
 					else
 					{
-						NewJumpAmount = (int)num;
+						NewJumpAmount = (int)risingHoverLift;
 					}
 				}
 				else if (rigidbody.velocity.y >= 0f)
 				{
-					NewJumpAmount = (int)num2;
+					NewJumpAmount = (int)fallingHoverLift;
 				}
 				else
 				{
-					NewJumpAmount = (int)num;
+					NewJumpAmount = (int)risingHoverLift;
 				}
 			}
 			else
@@ -899,7 +898,7 @@ public class PlayerControl : MonoBehaviour
 		}
 		else
 		{
-			if (!((double)Time.time > (double)nextFire))
+			if (!(Time.time > nextFire))
 			{
 				return;
 			}
@@ -908,7 +907,7 @@ public class PlayerControl : MonoBehaviour
 			// and the press keeps firing.
 			if (HasShield && GunCounter > 0)
 			{
-				if (!((float)PlayerHealth <= 0f))
+				if (!(PlayerHealth <= 0))
 				{
 					if (!ShieldOn)
 					{
@@ -941,28 +940,27 @@ public class PlayerControl : MonoBehaviour
 				projectile.rigidbody.velocity = Vector3.right * direction * projectileSpeed;
 				if (CurrentGun == 2)
 				{
-					Transform transform2 = (Transform)UnityEngine.Object.Instantiate(ProjectileResource, ProjectileTarget.position, Quaternion.identity);
+					Transform upperPellet = (Transform)UnityEngine.Object.Instantiate(ProjectileResource, ProjectileTarget.position, Quaternion.identity);
 					// The side pellets have a direction length of about 0.79. At a speed of 70
 					// they travel at about 55, slightly slower than the center shot.
-					transform2.rigidbody.velocity = new Vector3(0.75f * (float)direction, 0.25f * (float)GravityDirection, 0f) * projectileSpeed;
-					Transform transform3 = (Transform)UnityEngine.Object.Instantiate(ProjectileResource, ProjectileTarget.position, Quaternion.identity);
-					transform3.rigidbody.velocity = new Vector3(0.75f * (float)direction, -0.25f * (float)GravityDirection, 0f) * projectileSpeed;
+					upperPellet.rigidbody.velocity = new Vector3(0.75f * direction, 0.25f * GravityDirection, 0f) * projectileSpeed;
+					Transform lowerPellet = (Transform)UnityEngine.Object.Instantiate(ProjectileResource, ProjectileTarget.position, Quaternion.identity);
+					lowerPellet.rigidbody.velocity = new Vector3(0.75f * direction, -0.25f * GravityDirection, 0f) * projectileSpeed;
 				}
 				if (CurrentGun == 3)
 				{
-					Transform transform4 = (Transform)UnityEngine.Object.Instantiate(ProjectileResource, ProjectileTarget.position, Quaternion.identity);
-					position = transform4.position;
+					Transform secondShot = (Transform)UnityEngine.Object.Instantiate(ProjectileResource, ProjectileTarget.position, Quaternion.identity);
+					position = secondShot.position;
 					// The second double-laser shot is offset 2 units along the gravity-up side.
-					float num15 = (position.y += 2 * GravityDirection);
-					Vector3 vector4 = (transform4.position = position);
-					transform4.rigidbody.velocity = Vector3.right * direction * projectileSpeed;
+					position.y += 2 * GravityDirection;
+					secondShot.position = position;
+					secondShot.rigidbody.velocity = Vector3.right * direction * projectileSpeed;
 				}
 				if (CurrentGun == 4 && direction > 0)
 				{
-					float num15 = 180f;
 					Quaternion localRotation = projectile.localRotation;
-					float num16 = (localRotation.y = num15);
-					Quaternion quaternion = (projectile.localRotation = localRotation);
+					localRotation.y = 180f;
+					projectile.localRotation = localRotation;
 				}
 				StartCoroutine(ShootFaceExpressions());
 			}
@@ -980,7 +978,7 @@ public class PlayerControl : MonoBehaviour
 		bool result;
 		// On the level select screen, shots never use ammo. In a level, an empty gun fires only if
 		// LevelManager.NoEnergyDrain is set.
-		if ((bool)LevelSelectControl)
+		if (LevelSelectControl)
 		{
 			result = true;
 		}
@@ -1002,12 +1000,12 @@ public class PlayerControl : MonoBehaviour
 		thumbPadMovement = 0f;
 		// During the level select transition, input is ignored and x speed is halved every frame,
 		// so the slowdown depends on frame rate.
-		if ((bool)LevelSelectController.Manager && LevelSelectController.Manager.transitionStarted)
+		if (LevelSelectController.Manager && LevelSelectController.Manager.transitionStarted)
 		{
-			float num = rigidbody.velocity.x / 2f;
+			float halvedVelocityX = rigidbody.velocity.x / 2f;
 			Vector3 velocity = rigidbody.velocity;
-			float num2 = (velocity.x = num);
-			Vector3 vector = (rigidbody.velocity = velocity);
+			velocity.x = halvedVelocityX;
+			rigidbody.velocity = velocity;
 			return;
 		}
 		if (VCAnalogJoystickBase.GetInstance("joystick") != null)
@@ -1163,10 +1161,10 @@ public class PlayerControl : MonoBehaviour
 	public virtual void ResetFaceTexture()
 	{
 		// Range(0, 2) gives 0 or 1. A low-health face is chosen only while the meter is low.
-		int num = UnityEngine.Random.Range(0, 2);
+		int faceChoice = UnityEngine.Random.Range(0, 2);
 		if (HealthMeterLow)
 		{
-			switch (num)
+			switch (faceChoice)
 			{
 			case 0:
 				FaceMaterial.mainTexture = FaceTextures[4];
@@ -1177,7 +1175,7 @@ public class PlayerControl : MonoBehaviour
 			}
 			return;
 		}
-		switch (num)
+		switch (faceChoice)
 		{
 		case 0:
 			FaceMaterial.mainTexture = FaceTextures[0];
@@ -1194,18 +1192,17 @@ public class PlayerControl : MonoBehaviour
 		rigidbody.velocity = Vector3.zero;
 		// The body is made kinematic so iTween's move is not fought by physics.
 		rigidbody.isKinematic = true;
-		Vector3 temptrans = GameObject.Find("EndLevel").transform.position;
+		Vector3 endPosition = GameObject.Find("EndLevel").transform.position;
 		// The end point is 4 units below EndLevel along gravity. The board is turned 180 degrees
 		// about z when gravity is inverted.
-		temptrans.y -= 4 * GravityDirection;
-		iTween.MoveTo(gameObject, iTween.Hash("position", temptrans, "time", 0.5f));
+		endPosition.y -= 4 * GravityDirection;
+		iTween.MoveTo(gameObject, iTween.Hash("position", endPosition, "time", 0.5f));
 		Board.transform.eulerAngles = Vector3.zero;
 		if (GravityDirection == -1)
 		{
-			int num = 180;
 			Vector3 eulerAngles = Board.transform.eulerAngles;
-			float num2 = (eulerAngles.z = num);
-			Vector3 eulerAngles2 = (Board.transform.eulerAngles = eulerAngles);
+			eulerAngles.z = 180f;
+			Board.transform.eulerAngles = eulerAngles;
 		}
 		Character.animation.Play("LevelFinishOllie_copy");
 		FaceMaterial.mainTexture = FaceTextures[2];
@@ -1262,12 +1259,11 @@ public class PlayerControl : MonoBehaviour
 		EyeTexture = (Texture2D)EyeTextures[2];
 		FaceMaterial.mainTexture = FaceTextures[7];
 		ChangeEyeTexture();
-		int num = 0;
 		Vector3 velocity = rigidbody.velocity;
 		// Vertical speed is zeroed before the push, so the bounce height does not depend on how
 		// fast the player fell.
-		float num2 = (velocity.y = num);
-		Vector3 vector = (rigidbody.velocity = velocity);
+		velocity.y = 0f;
+		rigidbody.velocity = velocity;
 		rigidbody.AddForce(0f, 350 * GravityDirection, 0f);
 		yield return new WaitForSeconds(1.5f);
 		ChangeEyeTexture();
@@ -1331,7 +1327,7 @@ public class PlayerControl : MonoBehaviour
 			break;
 		}
 		// Text_Ammo and the gun icons are only assigned when LevelController.Manager exists.
-		if ((bool)LevelController.Manager)
+		if (LevelController.Manager)
 		{
 			Text_Ammo.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(currentAmmo.ToString(), "/"), currentMaxAmmo.ToString());
 			Text_Ammo.gameObject.animation.Play();
@@ -1382,7 +1378,7 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void ActivateGunIcon(bool val1, bool val2, bool val3, bool val4, bool val5)
 	{
-		if ((bool)LevelController.Manager)
+		if (LevelController.Manager)
 		{
 			IconBounceGun.renderer.enabled = val1;
 			IconLaser.renderer.enabled = val2;
@@ -1593,80 +1589,80 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void SetUpSuitModifier()
 	{
-		int num = default(int);
+		int maxHealth = 0;
 		switch (RobotoSuit)
 		{
 		case 0:
-			num = 3;
+			maxHealth = 3;
 			if (Globals.Items.ContainsKey("Suit_00"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_00"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_00"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		case 1:
-			num = 3;
+			maxHealth = 3;
 			if (Globals.Items.ContainsKey("Suit_01"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_01"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_01"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		case 2:
-			num = 3;
+			maxHealth = 3;
 			if (Globals.Items.ContainsKey("Suit_02"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_02"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_02"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		case 3:
-			num = 4;
+			maxHealth = 4;
 			if (Globals.Items.ContainsKey("Suit_03"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_03"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_03"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		case 4:
-			num = 4;
+			maxHealth = 4;
 			if (Globals.Items.ContainsKey("Suit_04"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_04"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_04"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		case 5:
-			num = 5;
+			maxHealth = 5;
 			if (Globals.Items.ContainsKey("Suit_05"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_05"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_05"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		case 6:
-			num = 6;
+			maxHealth = 6;
 			if (Globals.Items.ContainsKey("Suit_06"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_06"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_06"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		case 7:
-			num = 4;
+			maxHealth = 4;
 			if (Globals.Items.ContainsKey("Suit_07"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_07"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_07"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		case 8:
-			num = 3;
+			maxHealth = 3;
 			if (Globals.Items.ContainsKey("Suit_08"))
 			{
-				num = ((GizmoInfo)Globals.Items["Suit_08"]).MaxHealth;
+				maxHealth = ((GizmoInfo)Globals.Items["Suit_08"]).MaxHealth;
 			}
-			PlayerPrefs.SetInt("MaxPlayerHealth", num);
+			PlayerPrefs.SetInt("MaxPlayerHealth", maxHealth);
 			break;
 		}
 		// Board 8 has no default, so without a Board_08 item the modifier and stomp damage keep
@@ -1815,10 +1811,10 @@ public class PlayerControl : MonoBehaviour
 			}
 			// The knockback base is 500 on the ground and 200 in the air, scaled by the damage.
 			// For example, 1.5 damage on the ground gives 750.
-			KnockbackAmount = (int)((float)KnockbackAmount * DamageAmount);
+			KnockbackAmount = (int)(KnockbackAmount * DamageAmount);
 			// This tests health before this hit is applied. Any health of 1 or more takes the
 			// knockback and the damage, and death only follows a hit taken at 0 or below.
-			if ((double)PlayerHealth > 0.009999999776482582)
+			if (PlayerHealth > 0.01f)
 			{
 				StartCoroutine(UpdateHealthMeter(DamageAmount));
 				rigidbody.velocity = Vector3.zero;
@@ -1840,9 +1836,9 @@ public class PlayerControl : MonoBehaviour
 		CreateExplosionFX();
 		PlayerDead = true;
 		MakeInvisible();
-		int num = PlayerPrefs.GetInt("TotalAttempts");
-		num++;
-		PlayerPrefs.SetInt("TotalAttempts", num);
+		int totalAttempts = PlayerPrefs.GetInt("TotalAttempts");
+		totalAttempts++;
+		PlayerPrefs.SetInt("TotalAttempts", totalAttempts);
 		PlayDeathSound();
 		yield return new WaitForSeconds(2f);
 		Application.LoadLevel("LevelEnd");
@@ -1850,14 +1846,13 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void MakeInvisible()
 	{
-		Component[] playerRenderers = PlayerRenderers;
-		int num = 0;
-		int num2 = playerRenderers.Length;
-		while (num < num2)
+		int i = 0;
+		int count = PlayerRenderers.Length;
+		while (i < count)
 		{
-			Renderer renderer = (Renderer)playerRenderers[num];
+			Renderer renderer = (Renderer)PlayerRenderers[i];
 			renderer.enabled = false;
-			num++;
+			i++;
 		}
 		Shadow.enabled = false;
 	}
@@ -1869,7 +1864,7 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void UpdateHit()
 	{
-		if (!((double)Time.time > (double)hitRecover))
+		if (!(Time.time > hitRecover))
 		{
 			return;
 		}
@@ -1909,16 +1904,16 @@ public class PlayerControl : MonoBehaviour
 	{
 		audio.PlayOneShot(GearSound);
 		GearUpMaterial.SetColor("_TintColor", new Color(1f, 0.69f, 0f));
-		int num = 180 * -GravityDirection;
+		int gearYaw = 180 * -GravityDirection;
 		Vector3 localEulerAngles = GearUpFX.localEulerAngles;
 		// The gear effect is turned -180 degrees under normal gravity and 180 degrees under
 		// inverted gravity, and moved ∓3 on z.
-		float num2 = (localEulerAngles.y = num);
-		Vector3 vector = (GearUpFX.localEulerAngles = localEulerAngles);
-		int num3 = 3 * -GravityDirection;
-		localEulerAngles = GearUpFX.localPosition;
-		float num4 = (localEulerAngles.z = num3);
-		vector = (GearUpFX.localPosition = localEulerAngles);
+		localEulerAngles.y = gearYaw;
+		GearUpFX.localEulerAngles = localEulerAngles;
+		int gearOffsetZ = 3 * -GravityDirection;
+		Vector3 localPosition = GearUpFX.localPosition;
+		localPosition.z = gearOffsetZ;
+		GearUpFX.localPosition = localPosition;
 		GearUpFX.animation.Play("idle");
 		GearUpEmitter.Emit(50);
 		GearHolder.animation.Play("GearHolderDown");
@@ -2021,10 +2016,10 @@ public class PlayerControl : MonoBehaviour
 		{
 			PlayerHealth = MaxPlayerHealth;
 		}
-		float num = (float)PlayerHealth / (float)MaxPlayerHealth;
-		HealthBar.Value = num;
+		float healthFraction = (float)PlayerHealth / MaxPlayerHealth;
+		HealthBar.Value = healthFraction;
 		// Health below 2 turns the meter red and starts HealthMeterPulse.
-		if ((float)PlayerHealth < 2f)
+		if (PlayerHealth < 2)
 		{
 			HealthMeterLow = true;
 			CurrentHealthColour = DangerHealthColour;
@@ -2093,11 +2088,11 @@ public class PlayerControl : MonoBehaviour
 		for (int i = 0; i < UnityEngine.Random.Range(2, 4); i++)
 		{
 			InstantitedSparkFX = (Transform)UnityEngine.Object.Instantiate(SparkFXResource, SparkFXTarget.position, Quaternion.identity);
-			int num = UnityEngine.Random.Range(1, 30);
+			int sparkSpeed = UnityEngine.Random.Range(1, 30);
 			// The spark ignores the player's collider so it cannot push the player or trigger its
 			// collision callbacks.
 			Physics.IgnoreCollision(InstantitedSparkFX.gameObject.collider, collider);
-			InstantitedSparkFX.rigidbody.velocity = new Vector3(rigidbody.velocity.x + (float)num, (num + 20) * GravityDirection, num);
+			InstantitedSparkFX.rigidbody.velocity = new Vector3(rigidbody.velocity.x + sparkSpeed, (sparkSpeed + 20) * GravityDirection, sparkSpeed);
 		}
 	}
 
@@ -2149,18 +2144,17 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void CreateLandingFX()
 	{
-		float num = newRotation;
 		Vector3 eulerAngles = LandingFX.transform.eulerAngles;
-		float num2 = (eulerAngles.z = num);
-		Vector3 eulerAngles2 = (LandingFX.transform.eulerAngles = eulerAngles);
-		int num3 = 10 * direction;
+		eulerAngles.z = newRotation;
+		LandingFX.transform.eulerAngles = eulerAngles;
+		int velocityX = 10 * direction;
 		Vector3 localVelocity = LandingFX.localVelocity;
-		float num4 = (localVelocity.x = num3);
-		Vector3 vector = (LandingFX.localVelocity = localVelocity);
-		float num5 = 0f - Mathf.Sign(newRotation);
+		localVelocity.x = velocityX;
+		LandingFX.localVelocity = localVelocity;
+		float velocityY = 0f - Mathf.Sign(newRotation);
 		localVelocity = LandingFX.localVelocity;
-		float num6 = (localVelocity.y = num5);
-		vector = (LandingFX.localVelocity = localVelocity);
+		localVelocity.y = velocityY;
+		LandingFX.localVelocity = localVelocity;
 		LandingFX.Emit(10);
 		// The sparks depend on the saved FogOn setting.
 		if (PlayerPrefs.GetFloat("FogOn") == 1f)
@@ -2174,22 +2168,22 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void CreateExplosionFX()
 	{
-		Transform transform = null;
+		Transform debris = null;
 		for (int i = 0; i < DeathObject.Length; i++)
 		{
-			transform = (Transform)UnityEngine.Object.Instantiate(DeathObject[i], base.transform.position, Quaternion.identity);
-			transform.rigidbody.velocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.2f, 1f) * GravityDirection, UnityEngine.Random.Range(-1f, 1f)) * 150f;
-			transform.rigidbody.angularVelocity = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)) * 150f;
-			UnityEngine.Object.Destroy(transform.gameObject, 3f);
+			debris = (Transform)UnityEngine.Object.Instantiate(DeathObject[i], base.transform.position, Quaternion.identity);
+			debris.rigidbody.velocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.2f, 1f) * GravityDirection, UnityEngine.Random.Range(-1f, 1f)) * 150f;
+			debris.rigidbody.angularVelocity = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)) * 150f;
+			UnityEngine.Object.Destroy(debris.gameObject, 3f);
 		}
-		Transform transform2 = (Transform)UnityEngine.Object.Instantiate((Transform)Resources.Load("FX/PlayerDeathFX", typeof(Transform)));
-		transform2.position = base.transform.position;
+		Transform deathFX = (Transform)UnityEngine.Object.Instantiate((Transform)Resources.Load("FX/PlayerDeathFX", typeof(Transform)));
+		deathFX.position = base.transform.position;
 		for (int i = 0; i < TotalGears; i++)
 		{
-			transform = (Transform)UnityEngine.Object.Instantiate(GearObject, base.transform.position, Quaternion.identity);
-			transform.rigidbody.velocity = new Vector3(UnityEngine.Random.Range(-0.3f, 0.3f), UnityEngine.Random.Range(0.9f, 1.1f) * GravityDirection, UnityEngine.Random.Range(0.05f, 0.1f)) * 150f;
-			transform.rigidbody.angularVelocity = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)) * 300f;
-			UnityEngine.Object.Destroy(transform.gameObject, 3f);
+			debris = (Transform)UnityEngine.Object.Instantiate(GearObject, base.transform.position, Quaternion.identity);
+			debris.rigidbody.velocity = new Vector3(UnityEngine.Random.Range(-0.3f, 0.3f), UnityEngine.Random.Range(0.9f, 1.1f) * GravityDirection, UnityEngine.Random.Range(0.05f, 0.1f)) * 150f;
+			debris.rigidbody.angularVelocity = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)) * 300f;
+			UnityEngine.Object.Destroy(debris.gameObject, 3f);
 		}
 	}
 
@@ -2210,32 +2204,32 @@ public class PlayerControl : MonoBehaviour
 	public virtual void UpdateExhaust()
 	{
 		ExhaustVelocity = Mathf.Clamp(Mathf.Abs(rigidbody.velocity.x), 10f, 40f);
-		ExhaustFXScale = Mathf.Lerp(ExhaustFXScale, 1f + 0.5f * (float)ExhaustModifier, Time.deltaTime * ExhaustVelocity);
+		ExhaustFXScale = Mathf.Lerp(ExhaustFXScale, 1f + 0.5f * ExhaustModifier, Time.deltaTime * ExhaustVelocity);
 		// The target alternates between 1.5 and 0.5 each time the scale leaves 0.6 to 1.4. The
 		// rate follows x speed, clamped from 10 to 40.
 		if (ExhaustFXScale > 1.4f || ExhaustFXScale < 0.6f)
 		{
 			ExhaustModifier *= -1;
 		}
-		float num = ExhaustFXScale / 2f;
+		float exhaustScaleX = ExhaustFXScale / 2f;
 		Vector3 localScale = ExhaustFX.localScale;
-		float num2 = (localScale.x = num);
-		Vector3 vector = (ExhaustFX.localScale = localScale);
-		float num3 = ExhaustFXScale / 2f;
+		localScale.x = exhaustScaleX;
+		ExhaustFX.localScale = localScale;
+		float exhaust2ScaleX = ExhaustFXScale / 2f;
 		localScale = ExhaustFX2.localScale;
-		float num4 = (localScale.x = num3);
-		vector = (ExhaustFX2.localScale = localScale);
+		localScale.x = exhaust2ScaleX;
+		ExhaustFX2.localScale = localScale;
 	}
 
 	public virtual void UpdateTrail()
 	{
-		Color color = ((Renderer)Trail).material.GetColor("_TintColor");
+		Color color = Trail.material.GetColor("_TintColor");
 		// The trail is set active by an upward speed above 80 in the air. It grows toward 2 s,
 		// turns itself off past 1.9, and then fades to black before shrinking.
 		if (TrailActive)
 		{
 			color = Color.Lerp(color, Color.yellow, Time.deltaTime * 20f);
-			((Renderer)Trail).material.SetColor("_TintColor", color);
+			Trail.material.SetColor("_TintColor", color);
 			Trail.time = Mathf.Lerp(Trail.time, 2f, Time.deltaTime * 20f);
 			if (!(Trail.time < 1.9f))
 			{
@@ -2245,7 +2239,7 @@ public class PlayerControl : MonoBehaviour
 		else
 		{
 			color = Color.Lerp(color, Color.black, Time.deltaTime * 5f);
-			((Renderer)Trail).material.SetColor("_TintColor", color);
+			Trail.material.SetColor("_TintColor", color);
 			if (color.g < 0.05f)
 			{
 				Trail.time = Mathf.Lerp(Trail.time, 0.1f, Time.deltaTime * 10f);
@@ -2270,11 +2264,11 @@ public class PlayerControl : MonoBehaviour
 	{
 		// On flat ground the normal is 90 degrees from right, giving 0. A 20 degree slope gives
 		// ±20, with the sign set by facing.
-		newRotation = (float)(-direction) * (Vector3.Angle(Normal, transform.right) - 90f);
-		float num = Mathf.LerpAngle(BoardTransform.localEulerAngles.z, newRotation, Time.deltaTime * 5f);
+		newRotation = -direction * (Vector3.Angle(Normal, transform.right) - 90f);
+		float boardTilt = Mathf.LerpAngle(BoardTransform.localEulerAngles.z, newRotation, Time.deltaTime * 5f);
 		Vector3 eulerAngles = BoardTransform.localEulerAngles;
-		float num2 = (eulerAngles.z = num);
-		Vector3 eulerAngles2 = (BoardTransform.localEulerAngles = eulerAngles);
+		eulerAngles.z = boardTilt;
+		BoardTransform.localEulerAngles = eulerAngles;
 		BoardRelativeRight = -BoardTransform.TransformDirection(Vector3.right);
 	}
 
